@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Rendering;
 
 /// <summary>
 /// Drives blend shapes on the head, its piercing-zone overlay, both eyes and the eyelashes so the

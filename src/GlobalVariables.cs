@@ -11,7 +11,7 @@ public static class GlobalVariables
     /// Idle and ShareIdle have no paint region; FarbanjeManager treats only the other four modes as
     /// painting.
     /// </summary>
-    public enum Mode { Idle = 0, Usta, Obrazi, Senka, Liner, ShareIdle };
+    public enum Mode { Idle = 0, Usta, Obrazi, Senka, Liner, ShareIdle, None };
     public static Mode currentMode = Mode.Idle;
 
     public static float timeForScrollRefresh = 0.5f;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using UnityEngine.Events;
-using EasyMobile;
 
 /// <summary>
 /// Base list container. It clones the hidden template child "ButtonEmpty" once per item and

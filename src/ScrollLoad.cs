@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
-using EasyMobile;
 
 /// <summary>
 /// Load list variant. Only entries near the visible part of the vertical scrollbar hold textures,

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using UnityEngine.UI;
-using EasyMobile;
 
 /// <summary>
 /// Fills the sibling Scroll with the list for a category name and adds native ads to most

@@ -3,6 +3,7 @@ using System.Collections;
 using System.IO;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using Facebook.Unity.Samples;
 
 /// <summary>
 /// Captures a centred square of the screen to ShareScreenShoot.png, shows it in an Image, and hands
