@@ -445,6 +445,7 @@ public static class Scenes
         ads.nativeCoverPrefab = C<NativeAdTest>("NativeAdCover");
         ads.nativeCoverPrefab2 = C<NativeAdTest>("NativeAdCover2");
         ads.nativeIconPrefab = C<NativeAdTest>("NativeAdIcon");
+        ads.listScrollIems = new List<GameObject>();
 
         var popUp = C<PopUpYesNo>("Canvas/PopUpYesNo");
         popUp.textPitanje = C<Text>("Canvas/PopUpYesNo/Question");

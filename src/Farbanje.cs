@@ -190,6 +190,7 @@ public class Farbanje : MonoBehaviour
         {
             Destroy(listUndoMaskaSljokice[i]);
         }
+        listUndoMaskaSljokice.Clear();
         PushToUndo();
     }
 
@@ -237,14 +238,42 @@ public class Farbanje : MonoBehaviour
         PushToUndo();
     }
 
+    /// <summary>
+    /// Drops the newest copy and puts the one before it back; the first copy always stays.
+    /// </summary>
     public void UndoAction()
     {
-      
+        if (listUndo.Count < 2)
+        {
+            return;
+        }
+        Destroy(listUndo[listUndo.Count - 1]);
+        listUndo.RemoveAt(listUndo.Count - 1);
+        Destroy(listUndoMaskaSljokice[listUndoMaskaSljokice.Count - 1]);
+        listUndoMaskaSljokice.RemoveAt(listUndoMaskaSljokice.Count - 1);
+
+        arrayFarbe = listUndo[listUndo.Count - 1].GetPixels32();
+        teksturaFarbe.SetPixels32(arrayFarbe);
+        teksturaFarbe.Apply(false, false);
+        arrayFarbeMaskaSljokice = listUndoMaskaSljokice[listUndoMaskaSljokice.Count - 1].GetPixels32();
+        teksturaFarbeMaskaSljokice.SetPixels32(arrayFarbeMaskaSljokice);
+        teksturaFarbeMaskaSljokice.Apply(false, false);
     }
 
+    /// <summary>
+    /// Keeps copies of the paint and mask textures, at most maxUndo, destroying the oldest.
+    /// </summary>
     private void PushToUndo()
     {
-       
+        listUndo.Add(Instantiate(teksturaFarbe) as Texture2D);
+        listUndoMaskaSljokice.Add(Instantiate(teksturaFarbeMaskaSljokice) as Texture2D);
+        if (listUndo.Count > maxUndo)
+        {
+            Destroy(listUndo[0]);
+            listUndo.RemoveAt(0);
+            Destroy(listUndoMaskaSljokice[0]);
+            listUndoMaskaSljokice.RemoveAt(0);
+        }
     }
 
     // Update is called once per frame

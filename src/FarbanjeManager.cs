@@ -45,8 +45,14 @@ public class FarbanjeManager : MonoBehaviour
         farbanje.rendererTrenutnogNokta = go.GetComponent<Renderer>();
     }
 
+    /// <summary>
+    /// Paints the girl's current pattern cell from the PatternCreator's atlas, in its colour.
+    /// </summary>
     public void SetPatern()
     {
+        PatternCreator patternCreator = GameObject.Find("PatternCreator").GetComponent<PatternCreator>();
+        PaternItem item = Aplikacija.girlGlobal.girlData.paternItem;
+        farbanje.SetPatern(patternCreator.texPattern, item.texOffsetX, item.texOffsetY, item.colorPatern.color);
     }
 
     public void GetSmallBrush()

@@ -26,6 +26,8 @@ public class Girl : MonoBehaviour
         // girlData must exist before SetFaceType writes into it, so it is created first.
         girlData = new GirlData();
         SetFaceType("FaceEuropeTexture");
+        // A fresh model starts from the catalogue's defaults: hair, face, pattern and piercings.
+        SetDefultGirl();
     }
 
     /// <summary>

@@ -6,7 +6,6 @@ using Xunit;
 
 public class StartTests : GameTest
 {
-    const string Face = "FaceMakeupReady/PLAYER/PLAYER_Girl_Face_Mesh_UVs";
 
     [Fact]
     public void CatalogueFillsCategoriesDefaultsAndToolColours()

@@ -24,4 +24,7 @@ public class NativeAdTest : MonoBehaviour
     public bool isDirty;
     void Start() { isLoaded = true; }
     public void ParentChange() { Debug.Log("NativeAdTest.ParentChange " + name); }
+    // A list sends these to each of its items, the ads among them; a blank ad has nothing to change.
+    public void OnLanguageChange() { }
+    public void RefreshUnlockItemData() { }
 }

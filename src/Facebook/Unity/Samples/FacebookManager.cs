@@ -235,7 +235,7 @@ namespace Facebook.Unity.Samples
 
 						if(isOpenPage) OpenPage();
 
-						if(isShareTextPost) ShareTextPost();
+						else if(isShareTextPost) ShareTextPost();
 						else{
 							Debug.Log ("__________SharePost()__________LoginCallback");
 							SharePost();
@@ -339,6 +339,18 @@ namespace Facebook.Unity.Samples
 		}
 
 		public void ShareTextPost(){
+			isShareTextPost = true;
+			isOpenPage = false;
+			isLogin = false;
+			if(FB.IsLoggedIn){
+				WWWForm wwwForm = new WWWForm();
+				wwwForm.AddField("message", textToShare);
+				FB.API("me/feed",HttpMethod.POST, PhotoCallback,wwwForm);
+				Debug.Log("ShareTextPost " + textToShare);
+				StartLoadingAnimation();
+			}else{
+				FacebookLogin();
+			}
 		}
 
 		public void OpenPage(){
