@@ -121,7 +121,7 @@ public class PiercingManager : MonoBehaviour {
 			tempPoint.GetChild(0).GetComponent<MeshRenderer>().materials = meshRenderer.materials;
 			tempPoint.GetChild(0).GetComponent<MeshRenderer>().enabled = true;
 
-            SetColor(item.colorPiercing);
+            SetColor(Aplikacija.girlGlobal.girlData.listPiercingItem[(int)currentPosit].colorPiercing);
 
         }else
         {
