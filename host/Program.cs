@@ -50,7 +50,7 @@ public static class Game
                 case "key": UnityEngine.Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
                 case "pause": Engine.Pause(true); break;
                 case "resume": Engine.Pause(false); break;
-                case "wait": Engine.Wait(Num(w[1])); return;
+                case "wait": Wait(Num(w[1])); return;
                 case "": return;
                 default: Debug.LogError("Unknown command: " + line); return;
             }
@@ -60,6 +60,20 @@ public static class Game
             Debug.LogException(ex is TargetInvocationException ? ex.InnerException : ex);
         }
         Engine.Step();
+    }
+
+    // The player's program keeps frames in step with the clock; tests run them at once.
+    public static bool realTime;
+    static void Wait(float seconds)
+    {
+        if (!realTime) { Engine.Wait(seconds); return; }
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        for (int frame = 1; frame * Time.deltaTime <= seconds + 1e-4f; frame++)
+        {
+            Engine.Step();
+            int ahead = (int)(frame * Time.deltaTime * 1000 - clock.ElapsedMilliseconds);
+            if (ahead > 0) System.Threading.Thread.Sleep(ahead);
+        }
     }
 
     static float Num(string s) => float.Parse(s, CultureInfo.InvariantCulture);
@@ -107,6 +121,7 @@ public static class Program
 {
     public static void Main()
     {
+        Game.realTime = true;
         Game.Start();
         string line;
         while ((line = Console.ReadLine()) != null) Game.Run(line);
