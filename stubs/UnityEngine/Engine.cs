@@ -31,7 +31,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in gameObjects.ToArray()) go.destroyed = true;
             gameObjects.Clear(); components.Clear(); pendingDestroy.Clear(); routines.Clear(); invokes.Clear(); later.Clear();
-            scenes.Clear(); pendingScene = null; frame = 0; Time.time = 0; building = false;
+            scenes.Clear(); pendingScene = null; frame = 0; Time.time = 0; Time.timeScale = 1; building = false;
             Input.Clear(); PlayerPrefs.Reload(); Resources.cache.Clear(); Debug.logs.Clear();
             AndroidJavaObject.calls.Clear(); Application.lastURL = null;
             Facebook.Unity.FB.Reset(); ZenvirixCMSBinding.messages.Clear(); ZenvirixInAppBinding.messages.Clear();
