@@ -45,7 +45,7 @@ public static class Scenes
     static Sprite Spr() => Sprite.Create(Tex(4), new Rect(0, 0, 4, 4), Vector2.zero);
 
     // A flat grid facing the camera: uv 0..1 from its lower left, vertex colours 255,255,0,255.
-    public static Mesh Grid(int n, float size, Vector3 centre)
+    static Mesh Grid(int n, float size, Vector3 centre)
     {
         var v = new List<Vector3>(); var uv = new List<Vector2>(); var t = new List<int>();
         for (int j = 0; j < n; j++)

@@ -28,7 +28,7 @@ public abstract class GameTest : IDisposable
     protected static void Run(params string[] commands) { foreach (string c in commands) Game.Run(c); }
     protected static T Get<T>(string path) => Game.Find(path).GetComponent<T>();
     protected static GameObject Find(string path) => Game.Find(path);
-    protected static string[] Errors => Debug.logs.Where(l => l.type != LogType.Log && l.type != LogType.Warning).Select(l => l.message).ToArray();
+    protected static string[] Errors => Debug.logs.Where(l => l.type != LogType.Log).Select(l => l.message).ToArray();
     protected static bool Logged(string text) => Debug.logs.Any(l => l.message.Contains(text));
     protected static Girl Girl => Get<Girl>("FaceMakeupReady");
     protected static Material Mat(string path, int index = 0) => Get<Renderer>(path).sharedMaterials[index];

@@ -68,7 +68,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static int GetInt(string key) => HasKey(key) ? int.Parse(Values[key]) : 0;
-        public static string GetString(string key) => HasKey(key) ? Values[key] : "";
         public static void SetInt(string key, int value) => Values[key] = value.ToString();
         public static void SetString(string key, string value) => Values[key] = value;
         public static void DeleteKey(string key) => Values.Remove(key);
@@ -126,7 +125,7 @@ namespace UnityEngine
         public static void UnloadUnusedAssets() { }
     }
 
-    public enum LogType { Error, Warning, Log, Exception }
+    public enum LogType { Error, Log, Exception }
 
     public static class Debug
     {
@@ -135,7 +134,6 @@ namespace UnityEngine
         public static bool echo = true;
 
         public static void Log(object message) => Write(LogType.Log, message);
-        public static void LogWarning(object message) => Write(LogType.Warning, message);
         public static void LogError(object message) => Write(LogType.Error, message);
         public static void LogException(Exception ex) => Write(LogType.Exception, ex.GetType().Name + ": " + ex.Message + "\n" + string.Join("\n", (ex.StackTrace ?? "").Split('\n').Take(3)));
         static void Write(LogType type, object message)

@@ -7,7 +7,7 @@ using BigGustave;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { RGB24, RGBA32, ARGB32 }
+    public enum TextureFormat { RGB24, RGBA32 }
 
     public class Texture : Object
     {

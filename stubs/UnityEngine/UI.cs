@@ -9,7 +9,7 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
-    public enum UnityEventCallState { Off = 0, EditorAndRuntime = 1, RuntimeOnly = 2 }
+    public enum UnityEventCallState { Off = 0, RuntimeOnly = 2 }
 
     public abstract class UnityEventBase
     {
@@ -42,7 +42,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => runtime.Add(call);
-        public void RemoveListener(UnityAction call) => runtime.Remove(call);
         public void Invoke() => InvokeAll(null);
         // Host side: a listener set in the scene.
         public void AddPersistentListener(UnityAction call) => persistent.Add(new Persistent { call = a => call() });
@@ -51,7 +50,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => runtime.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => runtime.Remove(call);
         public void Invoke(T0 arg0) => InvokeAll(arg0);
         // Host side: a listener set in the scene.
         public void AddPersistentListener(UnityAction<T0> call) => persistent.Add(new Persistent { call = a => call((T0)a) });
