@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEditor;
 
 /// <summary>
-/// Holds the clips and the curve paths, old and new, that AddCurve would work with.
+/// Holds the clips and the curve paths, old and new, that AddCurve works with.
 /// </summary>
 public class AnimationAddCurve : MonoBehaviour
 {
