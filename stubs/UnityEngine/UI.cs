@@ -29,12 +29,12 @@ namespace UnityEngine.Events
             foreach (Delegate d in runtime.ToArray()) d.DynamicInvoke(d.Method.GetParameters().Length == 0 ? null : new[] { arg });
         }
 
-        // A copy whose listeners are not shared.
+        // A copy whose listeners are not shared; runtime listeners are not part of the scene, so not copied.
         internal UnityEventBase Copy()
         {
             var c = (UnityEventBase)MemberwiseClone();
             c.persistent = persistent.Select(p => new Persistent { call = p.call, state = p.state }).ToList();
-            c.runtime = new List<Delegate>(runtime);
+            c.runtime = new List<Delegate>();
             return c;
         }
     }
