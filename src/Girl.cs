@@ -23,10 +23,10 @@ public class Girl : MonoBehaviour
     public string curretnSkinSliderName = "null";
     void Start()
     {
-        // girlData must exist before SetFaceType writes into it, so it is created first.
+        // girlData must exist before the defaults are written into it, so it is created first.
         girlData = new GirlData();
-        SetFaceType("FaceEuropeTexture");
-        // A fresh model starts from the catalogue's defaults: hair, face, pattern and piercings.
+        // A fresh model starts from the catalogue's defaults: the European face and skin, hair,
+        // face, pattern and piercings.
         SetDefultGirl();
     }
 

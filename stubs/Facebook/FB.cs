@@ -55,16 +55,17 @@ namespace Facebook.Unity
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback, WWWForm formData)
         {
             var result = new Result();
+            query = query.TrimStart('/');
             if (!IsLoggedIn) result.Error = "Not logged in";
-            else if (query.TrimStart('/') == "me/permissions")
+            else if (query == "me/permissions")
                 result.RawResult = JsonSerializer.Serialize(new { data = granted.Select(p => new { permission = p, status = "granted" }) });
-            else if (query.TrimStart('/') == "me/photos" && formData != null && formData.fields.TryGetValue("photo", out object photo))
+            else if (query == "me/photos" && formData != null && formData.fields.TryGetValue("photo", out object photo))
             {
                 string id = "photo_" + System.DateTime.Now.Ticks;
                 File.WriteAllBytes(Path.Combine(Application.persistentDataPath, id + ".png"), (byte[])photo);
                 result.RawResult = JsonSerializer.Serialize(new { id });
             }
-            else if (query.TrimStart('/') == "me/feed" && formData != null)
+            else if (query == "me/feed" && formData != null)
             {
                 feed.Add(formData.fields.TryGetValue("message", out object message) ? (string)message : "");
                 result.RawResult = JsonSerializer.Serialize(new { id = "post_" + feed.Count });

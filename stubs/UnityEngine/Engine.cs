@@ -114,7 +114,7 @@ namespace UnityEngine
         }
 
         static IEnumerable<MonoBehaviour> Live() =>
-            components.OfType<MonoBehaviour>().Where(m => m.enabled && m.gameObject.activeInHierarchy).ToArray().Where(m => !m.destroyed && m.enabled && m.gameObject.activeInHierarchy);
+            components.OfType<MonoBehaviour>().ToArray().Where(m => !m.destroyed && m.enabled && m.gameObject.activeInHierarchy);
 
         internal static Coroutine Run(MonoBehaviour owner, IEnumerator e, string name)
         {

@@ -221,7 +221,6 @@ namespace UnityEngine
             Engine.components.Remove(this);
             Engine.routines.RemoveAll(r => r.owner == (object)this);
         }
-        internal override Object CloneObject() => go.CloneObject() is GameObject g ? g.GetComponent(GetType()) : null;
         internal virtual Component CopyComponent() => (Component)MemberwiseClone();
     }
 
