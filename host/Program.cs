@@ -125,5 +125,6 @@ public static class Program
         Game.Start();
         string line;
         while ((line = Console.ReadLine()) != null) Game.Run(line);
+        Engine.Quit();
     }
 }

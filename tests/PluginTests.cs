@@ -156,6 +156,11 @@ public class PluginTests : GameTest
         Run("wait 1.5");
         Assert.False(spare);
         Assert.Equal(5, Ads.listScrollIems.Count);
+
+        // A list opened after another gets its icons after every third item only.
+        Run("click Canvas/FaceHairMenu/Hair", "wait 0.1");
+        Assert.All(content.Cast<Transform>().Select((t, i) => (t.name, i)), c => Assert.Equal(c.i > 0 && c.i % 4 == 0, c.name.StartsWith("NativeAd")));
+        Assert.Equal("NativeAd_4", content.GetChild(4).name);
     }
 
     [Fact]

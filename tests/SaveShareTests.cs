@@ -48,10 +48,13 @@ public class SaveShareTests : GameTest
         Assert.False(Find(Saves + "0/Images/Loading").activeSelf);
         Assert.Equal(LanguageManager.loadItem, Get<Text>(Saves + "0/Load/Text").text);
 
-        // A restart reads the list back.
+        // A restart reads the list back, and the next save takes the next index.
+        Engine.Quit();
         Game.Start();
         Run("wait 0.5");
         Assert.Equal(new[] { 3, 2 }, Parser.listSaveItem.Cast<SaveItem>().Select(s => s.indexName));
+        Run("click Canvas/ShareMenu/Save", "wait 0.2");
+        Assert.Equal(new[] { "4", "3", "2" }, XElement.Load(Path.Combine(data, "Save/XML/SavedItems.xml")).Elements("saveItem").Select(e => e.Attribute("indexName").Value));
     }
 
     [Fact]
@@ -125,10 +128,12 @@ public class SaveShareTests : GameTest
     [Fact]
     public void FacebookShareLogsInAsksToPublishAndPosts()
     {
-        Run("click Canvas/ShareMenu/Capture", "wait 0.2", "click Canvas/ShareMenu/Facebook", "click Canvas/ShareMenu/Send");
+        Run("click Canvas/ShareMenu/Capture", "wait 0.2", "click Canvas/ShareMenu/Facebook", "click Canvas/ShareMenu/Send", "wait 1");
         Assert.True(FB.IsLoggedIn);
         Assert.Single(Directory.GetFiles(data, "photo_*.png"));
         Assert.Equal(LanguageManager.postImage, Get<Text>("Canvas/PopUpInfo/Text").text);
+        Assert.True(Find("Canvas/PopUpInfo").activeSelf);
+        Assert.False(Find("Canvas/LoadingGear").activeSelf);
         Assert.Equal(2, Debug.logs.Count(l => l.message == "LoginCallback"));
     }
 
@@ -144,7 +149,8 @@ public class SaveShareTests : GameTest
     [Fact]
     public void LoginAndLogoutSwitchTheButtons()
     {
-        Run("click Canvas/MainMenu/LogIn");
+        Run("click Canvas/MainMenu/LogIn", "wait 2");
+        Assert.True(FB.IsLoggedIn);
         Assert.Equal(LanguageManager.loginSuccesufull, Get<Text>("Canvas/PopUpInfo/Text").text);
         foreach (string menu in new[] { "MainMenu", "Options" })
         {
@@ -194,8 +200,9 @@ public class SaveShareTests : GameTest
     public void TextPostLogsInThenPostsToTheFeed()
     {
         Get<FacebookManager>("FacebookManager").textToShare = "My new look";
-        Run("call FacebookManager ShareTextPost");
+        Run("call FacebookManager ShareTextPost", "wait 1");
         Assert.Equal(new[] { "My new look" }, FB.feed);
+        Assert.False(Find("Canvas/LoadingGear").activeSelf);
         Assert.Equal(LanguageManager.postImage, Get<Text>("Canvas/PopUpInfo/Text").text);
     }
 }
@@ -208,7 +215,7 @@ public class FacebookInitTests : GameTest
     public void AutoLoginBeforeInitLogsInWhenInitCompletes()
     {
         Assert.False(Logged("FB.Init completed"));
-        Run("call FacebookManager AutoLogin");
+        Run("call FacebookManager AutoLogin", "wait 0.1");
         Assert.True(FB.IsLoggedIn);
     }
 }

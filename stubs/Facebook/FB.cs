@@ -31,7 +31,7 @@ namespace Facebook.Unity
     public static class FB
     {
         static readonly HashSet<string> granted = new HashSet<string>();
-        // Host side: the messages posted to the feed, in order.
+        // Host side: the messages posted, with a photo or to the feed, in order.
         public static readonly List<string> feed = new List<string>();
         public static bool IsLoggedIn { get; private set; }
 
@@ -43,12 +43,13 @@ namespace Facebook.Unity
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback) => LogIn(permissions, callback);
         public static void LogInWithPublishPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback) => LogIn(permissions, callback);
-        static void LogIn(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
+        // The service answers on a later frame, not inside the call.
+        static void LogIn(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback) => Engine.Later(Time.deltaTime, () =>
         {
             IsLoggedIn = true;
             granted.UnionWith(permissions);
             callback(new Result { RawResult = JsonSerializer.Serialize(new { granted_permissions = granted }) });
-        }
+        });
 
         public static void LogOut() { IsLoggedIn = false; granted.Clear(); }
 
@@ -56,6 +57,7 @@ namespace Facebook.Unity
         {
             var result = new Result();
             query = query.TrimStart('/');
+            string message = formData != null && formData.fields.TryGetValue("message", out object m) ? (string)m : "";
             if (!IsLoggedIn) result.Error = "Not logged in";
             else if (query == "me/permissions")
                 result.RawResult = JsonSerializer.Serialize(new { data = granted.Select(p => new { permission = p, status = "granted" }) });
@@ -63,15 +65,16 @@ namespace Facebook.Unity
             {
                 string id = "photo_" + System.DateTime.Now.Ticks;
                 File.WriteAllBytes(Path.Combine(Application.persistentDataPath, id + ".png"), (byte[])photo);
+                feed.Add(message);
                 result.RawResult = JsonSerializer.Serialize(new { id });
             }
             else if (query == "me/feed" && formData != null)
             {
-                feed.Add(formData.fields.TryGetValue("message", out object message) ? (string)message : "");
+                feed.Add(message);
                 result.RawResult = JsonSerializer.Serialize(new { id = "post_" + feed.Count });
             }
             else result.Error = "Unsupported request " + query;
-            callback(result);
+            Engine.Later(Time.deltaTime, () => callback(result));
         }
     }
 }

@@ -81,6 +81,7 @@ namespace UnityEngine
         // Host side: runs one frame.
         public static void Step()
         {
+            DestroyPending();
             frame++;
             Time.time += Time.deltaTime;
             foreach (MonoBehaviour mb in Live())
@@ -98,11 +99,20 @@ namespace UnityEngine
             endOfFrame = true;
             foreach (Routine r in routines.ToArray()) if (routines.Contains(r) && r.eof >= 0 && r.eof <= frame) Resume(r);
             endOfFrame = false;
-            foreach (Object o in pendingDestroy.ToArray()) o.DestroyNow();
-            pendingDestroy.Clear();
+            DestroyPending();
             Input.EndFrame();
             if (pendingScene.HasValue) { int n = pendingScene.Value; pendingScene = null; LoadScene(n); }
         }
+
+        // What was destroyed in a frame, or by the input between frames, is gone before the next frame.
+        static void DestroyPending()
+        {
+            foreach (Object o in pendingDestroy.ToArray()) o.DestroyNow();
+            pendingDestroy.Clear();
+        }
+
+        // Host side: the program quits; the engine writes the prefs then.
+        public static void Quit() => PlayerPrefs.Save();
 
         // Host side: runs frames for that many seconds.
         public static void Wait(float seconds) { for (float t = 0; t < seconds - 1e-4f; t += Time.deltaTime) Step(); }

@@ -23,9 +23,10 @@ namespace UnityEngine.Events
         public UnityEventCallState GetPersistentListenerState(int index) => persistent[index].state;
         public void RemoveAllListeners() => runtime.Clear();
 
+        // The listeners that run, and their states, are fixed when the invocation begins.
         protected void InvokeAll(object arg)
         {
-            foreach (Persistent p in persistent.ToArray()) if (p.state != UnityEventCallState.Off) p.call(arg);
+            foreach (Persistent p in persistent.Where(p => p.state != UnityEventCallState.Off).ToArray()) p.call(arg);
             foreach (Delegate d in runtime.ToArray()) d.DynamicInvoke(d.Method.GetParameters().Length == 0 ? null : new[] { arg });
         }
 
