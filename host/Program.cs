@@ -29,7 +29,7 @@ public static class Game
         foreach (var pair in initial) pair.Key.SetValue(null, pair.Value);
         Engine.Reset();
         Engine.RegisterScene(0, Scenes.Loading);
-        Engine.RegisterScene(1, Scenes.Makeover);
+        Engine.RegisterScene(1, Scenes.Makeover, Scenes.ShowMainMenu);
         Engine.LoadScene(0);
     }
 
@@ -42,7 +42,11 @@ public static class Game
             switch (w[0])
             {
                 case "click": Find(w[1]).GetComponent<Button>().onClick.Invoke(); break;
-                case "slide": Find(w[1]).GetComponent<Slider>().value = Num(w[2]); break;
+                case "slide":
+                    if (Find(w[1]).GetComponent<Scrollbar>() is Scrollbar bar) bar.value = Num(w[2]);
+                    else Find(w[1]).GetComponent<Slider>().value = Num(w[2]);
+                    break;
+                case "type": Find(w[1]).GetComponent<InputField>().text = string.Join(" ", w.Skip(2)); break;
                 case "call": Call(Find(w[1]), w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null); break;
                 case "down": UnityEngine.Input.Touch(new Vector3(Num(w[1]), Num(w[2])), true, false); break;
                 case "drag": UnityEngine.Input.Touch(new Vector3(Num(w[1]), Num(w[2])), false, false); break;
@@ -93,16 +97,18 @@ public static class Game
         return t.gameObject;
     }
 
-    // As a button's persistent call, or the device plug-in's message to an object by name.
+    // As a button's persistent call, or the device plug-in's message to an object by name. With more
+    // parameters the arguments are split by spaces, the last taking the rest.
     static void Call(GameObject go, string method, string arg)
     {
         foreach (Component c in go.GetComponents(typeof(Component)))
             for (Type t = c.GetType(); t != null; t = t.BaseType)
             {
                 MethodInfo m = t.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+                    .FirstOrDefault(x => x.Name == method && (arg == null ? x.GetParameters().Length == 0 : x.GetParameters().Length > 0 && arg.Split(' ').Length >= x.GetParameters().Length));
                 if (m == null) continue;
-                object[] args = arg == null ? null : new[] { Convert(arg, m.GetParameters()[0].ParameterType) };
+                ParameterInfo[] ps = m.GetParameters();
+                object[] args = arg?.Split(' ', ps.Length).Select((a, i) => Convert(a, ps[i].ParameterType)).ToArray();
                 m.Invoke(m.IsStatic ? null : c, args);
                 return;
             }
@@ -113,6 +119,7 @@ public static class Game
     {
         if (type.IsEnum) return Enum.Parse(type, arg);
         if (typeof(Component).IsAssignableFrom(type)) return Find(arg).GetComponent(type);
+        if (type == typeof(GameObject)) return Find(arg);
         return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
     }
 }

@@ -18,12 +18,12 @@ public static class Scenes
         Obj("Loading", typeof(ScenaLoading));
     }
 
-    // An object at that path (its parent is built already), with those components.
+    // An object at that path, at its parent's place (the parent is built already), with those components.
     static GameObject Obj(string path, params Type[] types)
     {
         int cut = path.LastIndexOf('/');
         var go = new GameObject(path.Substring(cut + 1), types);
-        if (cut > 0) go.transform.SetParent(built[path.Substring(0, cut)].transform);
+        if (cut > 0) { go.transform.SetParent(built[path.Substring(0, cut)].transform); go.transform.localPosition = Vector3.zero; }
         built[path] = go;
         return go;
     }
@@ -116,6 +116,14 @@ public static class Scenes
         Obj("FaceMakeupReady/Haircuts");
         foreach (string hair in hairs) Rend<SkinnedMeshRenderer>("FaceMakeupReady/Haircuts/" + hair, 1, typeof(Animator));
         Go("FaceMakeupReady").AddComponent<Girl>();
+        // Placeholder clips of the face, as assets are handed in: a blend shape of the head, and one of an eye.
+        Go("FaceMakeupReady").AddComponent<AnimationAddCurve>().clips = new[] { "blendShape.Smile", "blendShape.Blink" }.Select(shape =>
+        {
+            var clip = new AnimationClip();
+            clip.SetCurve("PLAYER/PLAYER_Girl_Face_Mesh_UVs", typeof(SkinnedMeshRenderer), shape, new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 100)));
+            clip.SetCurve("PLAYER/EyeAltL", typeof(SkinnedMeshRenderer), shape, new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 100)));
+            return clip;
+        }).ToArray();
 
         Obj("PatternCreator", typeof(PatternCreator));
         Obj("Farbanje", typeof(Farbanje), typeof(FarbanjeManager));
@@ -129,6 +137,7 @@ public static class Scenes
         Obj("HUDFPS", typeof(GUIText), typeof(HUDFPS));
         Obj("DataApp", typeof(DataApp));
         Rend<MeshRenderer>("Background", 1);
+        Obj("HelpTest", typeof(HelpTest));
 
         // The piercing slot buttons, on layer 9 between the camera and the face.
         Obj("CopyPaste").transform.position = new Vector3(0, 1.84f, -9.6f);
@@ -156,6 +165,12 @@ public static class Scenes
         Wire(head, zones, matEye, matEyelashe);
     }
 
+    // Once the scene has woken, the main menu alone of the screens shows.
+    public static void ShowMainMenu()
+    {
+        foreach (string screen in new[] { "FaceCustomMenu", "FaceHairMenu", "MakeUpDesk", "PiercingTattoMenu", "ShareMenu" }) Go("Canvas/" + screen).SetActive(false);
+    }
+
     static void BuildCanvas(string[] hairs)
     {
         Obj("Canvas", typeof(MenuManager), typeof(NativeManager), typeof(HelpScript), typeof(LanguageManager));
@@ -181,7 +196,9 @@ public static class Scenes
         }
         Obj("Canvas/MainMenu/ImgLogIn", typeof(Image));
         Obj("Canvas/MainMenu/ImgLogOut", typeof(Image));
-        Btn("Canvas/MainMenu/LoadButton", Show("MainMenu", "Load", "loadMenu"), () => C<ScrollLoad>("Canvas/Load/ScrollView/Content").OpenScroll());
+        // The load list's view holds three saves.
+        Btn("Canvas/MainMenu/LoadButton", Show("MainMenu", "Load", "loadMenu"), () => C<ScrollLoad>("Canvas/Load/ScrollView/Content").OpenScroll(),
+            () => C<Scrollbar>("Canvas/Load/ScrollView/Scrollbar").size = Math.Min(1f, 3f / Parser.listSaveItem.Count));
         Btn("Canvas/MainMenu/OptionsButton", Show("MainMenu", "Options", "options"));
 
         Obj("Canvas/FaceCustomMenu");
@@ -275,7 +292,7 @@ public static class Scenes
         Obj(share + "/ShareText", typeof(InputField));
         Obj(share + "/AppLogo", typeof(Image));
         ShareManager sharer() => C<ShareManager>(share);
-        Btn(share + "/Capture", () => sharer().SetShareDesign(C<Image>(share + "/ShareImage")));
+        Btn(share + "/Capture", () => sharer().SetShareDesign(C<Image>(share + "/ShareImage")), () => C<EscapeButton>("EscapeButton").StateToEscape = "sharePicture");
         Btn(share + "/Facebook", () => sharer().ShareTo("ShareToFacebook"), () => C<EscapeButton>("EscapeButton").StateToEscape = "shareText");
         Btn(share + "/Instagram", () => sharer().ShareTo("ShareToInstagram"));
         Btn(share + "/Twitter", () => sharer().ShareTo("ShareToTwitter"), () => C<EscapeButton>("EscapeButton").StateToEscape = "shareText");
@@ -289,7 +306,9 @@ public static class Scenes
         Obj("Canvas/Load").SetActive(false);
         Obj(load, typeof(ScrollRect));
         C<ScrollRect>(load).verticalScrollbar = Obj(load + "/Scrollbar", typeof(Scrollbar)).GetComponent<Scrollbar>();
+        C<Scrollbar>(load + "/Scrollbar").value = 1;
         Obj(load + "/Content", typeof(ScrollLoad));
+        C<Scrollbar>(load + "/Scrollbar").onValueChanged.AddPersistentListener(v => C<ScrollLoad>(load + "/Content").OnScrolling());
         Obj(load + "/Content/ButtonEmpty");
         Obj(load + "/Content/ButtonEmpty/Images");
         Obj(load + "/Content/ButtonEmpty/Images/Loading", typeof(Animation)).GetComponent<Animation>().AddClip("Loading0-360");

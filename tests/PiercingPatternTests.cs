@@ -55,6 +55,9 @@ public class PiercingPatternTests : GameTest
     [Fact]
     public void CopyButtonShowsTheSlotsAndASlotOpensItsList()
     {
+        // The slot buttons stand between the camera and the face.
+        float camera = Find("Main Camera").transform.position.z;
+        Assert.All(Enumerable.Range(0, 16), i => Assert.InRange(Find(Buttons + i).transform.position.z, camera, -9.45f));
         Tap("CopyPaste/Copy");
         Assert.Equal(0, CopyComandHolder.copyActiveState);
         Assert.All(Enumerable.Range(0, 16), i => Assert.Equal(1, Get<Animation>(Buttons + i)["CopyPaste in"].speed));

@@ -240,6 +240,13 @@ public class PluginTests : GameTest
     [Fact]
     public void AfterAPopUpTheBackKeyReturnsToTheScreenShowing()
     {
+        string[] screens = { "MainMenu", "FaceCustomMenu", "FaceHairMenu", "MakeUpDesk", "PiercingTattoMenu", "ShareMenu", "Load", "Options" };
+        Assert.Equal(new[] { "MainMenu" }, screens.Where(s => Find("Canvas/" + s).activeSelf));
+        Run("click Canvas/ShareMenu/Save", "wait 0.2", "click Canvas/MainMenu/LoadButton", "click Canvas/Load/ScrollView/Content/ButtonEmpty(Clone)/Delete",
+            "click Canvas/PopUpYesNo/Yes", "key Escape");
+        Assert.False(Find("Canvas/Load").activeSelf);
+        Assert.True(Find("Canvas/MainMenu").activeSelf);
+
         Run("click Canvas/MainMenu/Play", "click Canvas/FaceCustomMenu/Next", "click Canvas/FaceHairMenu/Next", "click Canvas/MakeUpDesk/Reset");
         Assert.Equal("popUpTemplate", Get<EscapeButton>("EscapeButton").StateToEscape);
         Run("key Escape");
@@ -310,28 +317,27 @@ public class PluginTests : GameTest
     [Fact]
     public void EditorHelpersManagePrefsHoldersTagsAndScreenshots()
     {
-        HelpTest.RemoveHolders();
+        Run("call HelpTest RemoveHolders");
         Assert.Null(Find("Canvas/MainMenu/Play").transform.Find("NativeAdsHolder"));
         Assert.Null(Find("Canvas").transform.Find("NativeAdsMasterHolder"));
         Find("Canvas/ShareMenu").name = "ShareMenuOld";
-        HelpTest.AddHolders();
+        Run("call HelpTest AddHolders");
         Assert.NotNull(Find("Canvas/MainMenu/Play/NativeAdsHolder"));
         Assert.Equal(new Vector2(0, 50), Find("Canvas/FaceCustomMenu/NativeAdsHolder").GetComponent<RectTransform>().anchoredPosition);
         Assert.Equal(-1000, Find("Canvas/NativeAdsMasterHolder").transform.localPosition.y);
         Assert.Contains(Errors, e => e == "Nepostoji putanja: ShareMenu");
         Debug.logs.Clear();
 
-        HelpTest.SaveScreenShoot();
+        Run("call HelpTest SaveScreenShoot");
         Assert.Single(Directory.GetFiles(Path.Combine(Application.dataPath, "DataSave"), "scr_*.png"));
-        HelpTest.ResetPlayerPrefs();
+        Run("call HelpTest ResetPlayerPrefs");
         Assert.False(PlayerPrefs.HasKey("isFirstStart"));
 
-        var help = Get<HelpScript>("Canvas");
-        help.EditTagToGuiELements(Find("Canvas/FaceHairMenu"), "hair");
+        Run("call Canvas EditTagToGuiELements Canvas/FaceHairMenu hair");
         Assert.Equal("hair", Find("Canvas/FaceHairMenu/Back").tag);
-        help.EditTagFirstLetterBig(Find("Canvas/FaceHairMenu"));
+        Run("call Canvas EditTagFirstLetterBig Canvas/FaceHairMenu");
         Assert.Equal("Hair", Find("Canvas/FaceHairMenu/Reset").tag);
-        help.AddScirptToGuiELements(Find("Canvas/FaceCustomMenu"));
+        Run("call HelpTest AddScirptToGuiELements Canvas/FaceCustomMenu");
         Assert.NotNull(Get<ScrollBarDisableRotOfModel>("Canvas/FaceCustomMenu/SkinSlider"));
         Assert.NotNull(Get<ScrollBarDisableRotOfModel>("Canvas/FaceCustomMenu/Back"));
         Assert.Null(Get<ScrollBarDisableRotOfModel>("Canvas/FaceCustomMenu/NativeAdsHolder"));
@@ -340,16 +346,16 @@ public class PluginTests : GameTest
     [Fact]
     public void AddCurveCopiesTheFacesCurvesToThePiercingZones()
     {
-        var clip = new AnimationClip();
-        var curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 100));
-        clip.SetCurve("PLAYER/PLAYER_Girl_Face_Mesh_UVs", typeof(SkinnedMeshRenderer), "blendShape.Smile", curve);
-        clip.SetCurve("PLAYER/EyeAltL", typeof(SkinnedMeshRenderer), "blendShape.Blink", curve);
-        var helper = new GameObject("Curves").AddComponent<AnimationAddCurve>();
-        helper.clips = new[] { clip };
-        helper.AddCurve();
-        var copied = AnimationUtility.GetCurveBindings(clip).Single(b => b.path == "PLAYER/PLAYER_Girl_Face_Mesh_Piercing_Zones");
-        Assert.Equal("blendShape.Smile", copied.propertyName);
-        Assert.Same(curve, AnimationUtility.GetEditorCurve(clip, copied));
-        Assert.Equal(3, AnimationUtility.GetCurveBindings(clip).Length);
+        AnimationClip[] clips = Get<AnimationAddCurve>("FaceMakeupReady").clips;
+        Run("call FaceMakeupReady AddCurve");
+        Assert.All(clips, clip =>
+        {
+            EditorCurveBinding[] bindings = AnimationUtility.GetCurveBindings(clip);
+            var face = bindings.Single(b => b.path == "PLAYER/PLAYER_Girl_Face_Mesh_UVs");
+            var copied = bindings.Single(b => b.path == "PLAYER/PLAYER_Girl_Face_Mesh_Piercing_Zones");
+            Assert.Equal(face.propertyName, copied.propertyName);
+            Assert.Same(AnimationUtility.GetEditorCurve(clip, face), AnimationUtility.GetEditorCurve(clip, copied));
+            Assert.Equal(3, bindings.Length);
+        });
     }
 }

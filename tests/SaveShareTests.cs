@@ -60,13 +60,16 @@ public class SaveShareTests : GameTest
     [Fact]
     public void ItemsOutOfViewDropTheirThumbnails()
     {
-        Run("click Canvas/ShareMenu/Save", "wait 0.2", "click Canvas/ShareMenu/Save", "wait 0.2", "click Canvas/ShareMenu/Save", "wait 0.2");
-        Get<Scrollbar>("Canvas/Load/ScrollView/Scrollbar").size = 0.2f;
-        Get<Scrollbar>("Canvas/Load/ScrollView/Scrollbar").value = 1;
+        for (int i = 0; i < 5; i++) Run("click Canvas/ShareMenu/Save", "wait 0.2");
         Run("click Canvas/MainMenu/LoadButton", "wait 0.5");
         Assert.NotNull(Get<Image>(Saves + "0/Images/Image").sprite);
-        Assert.Null(Get<Image>(Saves + "2/Images/Image").sprite);
-        Assert.Equal(Color.black, Get<Image>(Saves + "2/Images/Image").color);
+        Assert.Null(Get<Image>(Saves + "4/Images/Image").sprite);
+        Assert.Equal(Color.black, Get<Image>(Saves + "4/Images/Image").color);
+
+        // Scrolled to the bottom, the top save drops its thumbnail and the bottom one loads its own.
+        Run("slide Canvas/Load/ScrollView/Scrollbar 0", "wait 0.5");
+        Assert.Null(Get<Image>(Saves + "0/Images/Image").sprite);
+        Assert.NotNull(Get<Image>(Saves + "4/Images/Image").sprite);
     }
 
     [Fact]
@@ -123,12 +126,19 @@ public class SaveShareTests : GameTest
         Assert.Equal(1080, Get<Image>("Canvas/ShareMenu/ShareImage").sprite.texture.width);
         Assert.True(Get<Camera>("UiCamera").enabled);
         Assert.False(Find("Canvas/ShareMenu/AppLogo").activeSelf);
+
+        // The back key closes the picture.
+        Assert.Equal("sharePicture", Get<EscapeButton>("EscapeButton").StateToEscape);
+        Run("key Escape");
+        Assert.Equal("saveShare", Get<EscapeButton>("EscapeButton").StateToEscape);
     }
 
     [Fact]
     public void FacebookShareLogsInAsksToPublishAndPosts()
     {
-        Run("click Canvas/ShareMenu/Capture", "wait 0.2", "click Canvas/ShareMenu/Facebook", "click Canvas/ShareMenu/Send", "wait 1");
+        Run("click Canvas/ShareMenu/Capture", "wait 0.2", "click Canvas/ShareMenu/Facebook", "type Canvas/ShareMenu/ShareText My new look",
+            "click Canvas/ShareMenu/Send", "wait 1");
+        Assert.Equal(new[] { "My new look" }, FB.feed);
         Assert.True(FB.IsLoggedIn);
         Assert.Single(Directory.GetFiles(data, "photo_*.png"));
         Assert.Equal(LanguageManager.postImage, Get<Text>("Canvas/PopUpInfo/Text").text);

@@ -20,7 +20,7 @@ namespace UnityEngine
         internal static bool building;
         internal static bool endOfFrame;
         internal static int frame;
-        static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
+        static readonly Dictionary<int, (Action build, Action woken)> scenes = new Dictionary<int, (Action, Action)>();
         static int? pendingScene;
 
         internal class Routine { public MonoBehaviour owner; public IEnumerator e; public string name; public int frame = -1; public float at = -1; public int eof = -1; }
@@ -48,8 +48,8 @@ namespace UnityEngine
             components.RemoveAll(c => tree.Contains(c.transform));
         }
 
-        // Host side: registers the builder of scene n.
-        public static void RegisterScene(int index, Action build) => scenes[index] = build;
+        // Host side: registers the builder of scene n, and what the scene does once it has woken.
+        public static void RegisterScene(int index, Action build, Action woken = null) => scenes[index] = (build, woken);
 
         // Host side: unloads the current scene (keeping objects marked DontDestroyOnLoad), builds scene n and wakes it.
         public static void LoadScene(int index)
@@ -57,10 +57,11 @@ namespace UnityEngine
             foreach (GameObject go in gameObjects.ToArray())
                 if (go.transform.parent == null && !go.keepOnLoad) go.DestroyNow();
             building = true;
-            try { scenes[index](); }
+            try { scenes[index].build(); }
             finally { building = false; }
             foreach (GameObject go in gameObjects.ToArray())
                 if (go.transform.parent == null && go.activeInHierarchy) Awaken(go);
+            scenes[index].woken?.Invoke();
         }
         internal static void RequestScene(int index) => pendingScene = index;
 

@@ -101,7 +101,21 @@ namespace UnityEngine.UI
 
     public class Scrollbar : Behaviour
     {
-        public float value, size = 1;
+        public class ScrollEvent : UnityEvent<float> { }
+        public ScrollEvent onValueChanged = new ScrollEvent();
+        public float size = 1;
+        float current;
+        public float value
+        {
+            get { return current; }
+            set
+            {
+                float v = Mathf.Clamp01(value);
+                if (v == current) return;
+                current = v;
+                onValueChanged.Invoke(v);
+            }
+        }
     }
 
     public class ScrollRect : Behaviour
