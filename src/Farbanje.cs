@@ -157,6 +157,7 @@ public class Farbanje : MonoBehaviour
 
     public void SetTextureForEdit()
     {
+        Texture2D previous = teksturaFarbe;
         if (isRed)
         {
             teksturaFarbe = listTexture[0];
@@ -172,6 +173,11 @@ public class Farbanje : MonoBehaviour
         arrayFarbe = null;
         arrayFarbeMaskaSljokice = null;
         UcitajFarbu();
+        // The undo history belongs to the set being painted, so it starts over with another set.
+        if (teksturaFarbe != previous)
+        {
+            SetNokatZaFrabanje(0);
+        }
     }
 
     public void SetNokatZaFrabanje(int index)

@@ -46,12 +46,17 @@ public class FarbanjeManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Paints the girl's current pattern cell from the PatternCreator's atlas, in its colour.
+    /// Paints the girl's current pattern cell from the PatternCreator's atlas, in its colour; the
+    /// "null" pattern paints nothing.
     /// </summary>
     public void SetPatern()
     {
         PatternCreator patternCreator = GameObject.Find("PatternCreator").GetComponent<PatternCreator>();
         PaternItem item = Aplikacija.girlGlobal.girlData.paternItem;
+        if (item.materialTextura == "null")
+        {
+            return;
+        }
         farbanje.SetPatern(patternCreator.texPattern, item.texOffsetX, item.texOffsetY, item.colorPatern.color);
     }
 

@@ -16,7 +16,7 @@ public class PatternCreator : MonoBehaviour {
 	public Texture2D texBase;
 	public Texture2D texPattern;
 	public FaceShader faceShader;
-	private Color currentColor;
+	private Color currentColor = Color.red;
 	public bool isParameterChanged = false;
 	
 	public int testX, testY, testTexX, testTexY = 1;
@@ -28,9 +28,6 @@ public class PatternCreator : MonoBehaviour {
 		vecPattrenPosition = new Vector2[2];
 		vecPattrenPosition[0] = new Vector2(330, 380);
 		vecPattrenPosition[1] = new Vector2(290, 360);
-		
-		currentColor = Color.red;
-		
 		
 		SetBaseTex ();
 

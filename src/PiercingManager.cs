@@ -136,7 +136,7 @@ public class PiercingManager : MonoBehaviour {
         if (color != null)
         {
             // Items flagged isSecond_RGB are tinted on their second material.
-            if (piercingItem.isSecond_RGB)
+            if (Aplikacija.girlGlobal.girlData.listPiercingItem[(int)currentPosit].isSecond_RGB)
             {
                 tempPoint.GetChild(0).GetComponent<MeshRenderer>().materials[1].SetColor("_Color", color.color);
             }

@@ -195,6 +195,15 @@ public class MakeUpTests : GameTest
         for (int i = 0; i < 7; i++) Stroke(OnFace(0.4f + i * 0.02f, 0.3f));
         Assert.Equal(5, Paint.listUndo.Count);
         Assert.Equal(5, Paint.listUndoMaskaSljokice.Count);
+
+        // The history belongs to the set being painted: Undo in Cheeks leaves the red set empty.
+        Run("click Canvas/MakeUpDesk/Cheeks", "click Canvas/MakeUpDesk/Undo");
+        Assert.DoesNotContain(Shader.GetRedTex().GetPixels32(), c => c.a > 0);
+        Run("click Canvas/MakeUpDesk/Lips", "wait 2.1");
+        Stroke(OnFace(0.6f, 0.3f));
+        Run("click Canvas/MakeUpDesk/Undo");
+        Assert.Equal(0, Texel(Shader.GetGreenTex(), 307, 153).a);
+        Assert.True(Texel(Shader.GetGreenTex(), 204, 153).a > 0);
     }
 
     [Fact]
@@ -222,6 +231,9 @@ public class MakeUpTests : GameTest
     {
         var atlas = Get<PatternCreator>("PatternCreator").texPattern;
         atlas.SetPixels32(Enumerable.Range(0, 1024 * 1024).Select(i => i % 1024 < 256 && i / 1024 < 256 ? new Color32(255, 255, 255, 255) : new Color32()).ToArray());
+        // With no pattern nothing is painted.
+        Run("click Canvas/FaceHairMenu/PaternLeft", "click " + Item + "0", "click Canvas/MakeUpDesk/Lips", "call Farbanje SetPatern");
+        Assert.DoesNotContain(Shader.GetGreenTex().GetPixels32(), c => c.a > 0);
         Run("click Canvas/FaceHairMenu/PaternLeft", "click " + Item + "1", "click Canvas/FaceHairMenu/PaternColor", "click " + Item + "2");
         Run("click Canvas/MakeUpDesk/Lips", "call Farbanje SetPatern");
         Color32 c = Texel(Shader.GetGreenTex(), 10, 10);

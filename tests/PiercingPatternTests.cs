@@ -24,7 +24,9 @@ public class PiercingPatternTests : GameTest
         Assert.Equal("null", Get<UnityEngine.UI.Image>(Item + "0/Thumb").sprite.name);
         Run("click " + Item + "2");
         Assert.Equal("patern_3", Girl.girlData.paternItem.idPatern);
-        Assert.Equal(255, Texel(FaceTexture, 290 + 10, 360 + 10).r);
+        // In the default colour, white.
+        Color32 texel = Texel(FaceTexture, 290 + 10, 360 + 10);
+        Assert.Equal((255, 255, 255), (texel.r, texel.g, texel.b));
         Assert.Equal(0, Texel(FaceTexture, 1024 - 300, 370).r);
 
         Run("click Canvas/FaceHairMenu/PaternRight", "click " + Item + "2");
@@ -104,6 +106,11 @@ public class PiercingPatternTests : GameTest
         Tap(Buttons + "4");
         Run("wait 0.6", "click " + Item + "1", "click Canvas/PiercingTattoMenu/PiercingColor", "click " + Item + "2");
         Assert.Equal(((ColorID)Parser.GetCategoryShop("Piercing_RGB")[2]).color, Mat(Slots + "Usta_IznadLevo/Model").GetColor("_Color"));
+
+        // Back on slot 12, a colour goes on its own ring's second material.
+        Tap(Buttons + "12");
+        Run("wait 0.6", "click Canvas/PiercingTattoMenu/PiercingColor", "click " + Item + "0");
+        Assert.Equal(((ColorID)Parser.GetCategoryShop("Piercing_RGB")[0]).color, model.GetComponent<MeshRenderer>().sharedMaterials[1].GetColor("_Color"));
 
         // The "null" item hides it.
         Tap(Buttons + "12");
