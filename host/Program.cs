@@ -1,5 +1,5 @@
 // The start: does the engine's part. It loads scene 0, then reads a player's input, one command a
-// line (click, slide, call, down, drag, up, key, pause, resume, wait), and runs frames after each.
+// line (click, slide, type, call, down, drag, up, key, pause, resume, wait), and runs frames after each.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
