@@ -120,8 +120,9 @@ public static class Scenes
         Go("FaceMakeupReady").AddComponent<AnimationAddCurve>().clips = new[] { "blendShape.Smile", "blendShape.Blink" }.Select(shape =>
         {
             var clip = new AnimationClip();
-            clip.SetCurve("PLAYER/PLAYER_Girl_Face_Mesh_UVs", typeof(SkinnedMeshRenderer), shape, new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 100)));
-            clip.SetCurve("PLAYER/EyeAltL", typeof(SkinnedMeshRenderer), shape, new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 100)));
+            var curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 100));
+            clip.SetCurve("PLAYER/PLAYER_Girl_Face_Mesh_UVs", typeof(SkinnedMeshRenderer), shape, curve);
+            clip.SetCurve("PLAYER/EyeAltL", typeof(SkinnedMeshRenderer), shape, curve);
             return clip;
         }).ToArray();
 

@@ -168,16 +168,18 @@ public class Farbanje : MonoBehaviour
             teksturaFarbe = listTexture[1];
             teksturaFarbeMaskaSljokice = listTextureMaskaSljokice[1];
         }
+        // The undo history belongs to the set being painted, so another set starts it over;
+        // SetNokatZaFrabanje reloads the cached arrays as well.
+        if (teksturaFarbe != previous)
+        {
+            SetNokatZaFrabanje(0);
+            return;
+        }
         // The cached arrays belong to the previous set. They are dropped and reloaded so strokes
         // never write one set's pixels into the other.
         arrayFarbe = null;
         arrayFarbeMaskaSljokice = null;
         UcitajFarbu();
-        // The undo history belongs to the set being painted, so it starts over with another set.
-        if (teksturaFarbe != previous)
-        {
-            SetNokatZaFrabanje(0);
-        }
     }
 
     public void SetNokatZaFrabanje(int index)
