@@ -348,6 +348,8 @@ public class Farbanje : MonoBehaviour
 
                     teksturaFarbe.SetPixels32(arrayFarbe);
                     teksturaFarbe.Apply(false, false);
+                    teksturaFarbeMaskaSljokice.SetPixels32(arrayFarbeMaskaSljokice);
+                    teksturaFarbeMaskaSljokice.Apply(false, false);
                     isDrawSomething = true;
                 }
             }
@@ -626,8 +628,10 @@ public class Farbanje : MonoBehaviour
                             }
                             else if (bojaCetkice.a < 150 && bojaFarbe.a > 0)
                             {
+                                // The soft edge of an erasing brush lowers alpha and never raises it.
+                                bojaNova = bojaFarbe;
                                 if (bojaCetkice.a > 0)
-                                    bojaNova.a = (byte)Mathf.Clamp(255 - bojaCetkice.a, 0, 230);
+                                    bojaNova.a = (byte)Mathf.Clamp(255 - bojaCetkice.a, 0, Mathf.Min(230, bojaFarbe.a));
                                 else
                                     bojaNova.a = bojaFarbe.a;
                             }
@@ -672,11 +676,9 @@ public class Farbanje : MonoBehaviour
                         arrayFarbeMaskaSljokice[brInd] = new Color32(clearMask, clearMask, clearMask, clearMask);
                     }
 
-                    // p is only set inside the mirror branches above, so this copy relies on one
-                    // of them having run for this texel.
                     if (isMirror)
                     {
-                        arrayFarbeMaskaSljokice[p] = arrayFarbeMaskaSljokice[brInd];
+                        arrayFarbeMaskaSljokice[indexPikselaMirror + brY * dimenzijeFarbe.x - brX] = arrayFarbeMaskaSljokice[brInd];
                     }
                 }
             }
@@ -794,10 +796,10 @@ public class Farbanje : MonoBehaviour
             Debug.Log("dimenzijeCetkice" + dimenzijeCetkice);
 
             // Integer halves of the stamp size. For a 63 x 63 stamp the half is 31, and the centre
-            // index is 3969 / 2 = 1984 = 31*63 + 31.
+            // index is 31*63 + 31 = 1984; a 64 x 64 stamp has the same halves.
             poluvisinaCetkice = (int)Mathf.Floor((dimenzijeCetkice.y - 1) / 2);
             polusirinaCetkice = (int)Mathf.Floor((dimenzijeCetkice.x - 1) / 2);
-            cetIndexCentra = (int)Mathf.Floor(dimenzijeCetkice.x * dimenzijeCetkice.y / 2);
+            cetIndexCentra = poluvisinaCetkice * dimenzijeCetkice.x + polusirinaCetkice;
         }
     }
 
@@ -951,9 +953,9 @@ public class Farbanje : MonoBehaviour
                 }
                 arrayFarbe[i * 512 + j] = bojaNova;
 
-                // The mask is indexed as 256 wide at half resolution. Glitter adds the pattern
-                // alpha to the mask; any other finish subtracts it. Both are clamped to 0..255.
-                int indMask = (i / 2) * 256 + (j / 2);
+                // The mask has the paint's 512-wide layout. Glitter adds the pattern alpha to the
+                // mask; any other finish subtracts it. Both are clamped to 0..255.
+                int indMask = i * 512 + j;
                 if (lakType == "glitter")
                 {
                     byte maskColor = 0;

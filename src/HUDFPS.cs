@@ -22,7 +22,7 @@ public class HUDFPS : MonoBehaviour
         timeleft -= Time.deltaTime;
         // Sums per-frame FPS scaled by timeScale, so the average drops toward 0 when the game is
         // paused.
-        accum += Time.timeScale / Time.deltaTime;
+        accum += Time.timeScale / Time.unscaledDeltaTime;
         ++frames;
 
         // Interval ended - update GUI text and start new interval

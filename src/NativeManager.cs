@@ -243,8 +243,8 @@ public class NativeManager : MonoBehaviour {
             listScrollIems.Remove(nativeItem);
             nativeItem.transform.SetParent(null);
             nativeItem.transform.localPosition = new Vector3(0, 0, nativeItem.transform.localPosition.z);
-            // Only one pending item is kept: a second removal within 0.1 s overwrites this and the
-            // first is never destroyed here.
+            // Only one pending item is kept, so one still pending is destroyed now.
+            DestroyItemScroll();
             itemToDestroy = nativeItem;
             Invoke("DestroyItemScroll", 0.1f);
             Invoke("LoadPool", 1.1f);
@@ -287,6 +287,7 @@ public class NativeManager : MonoBehaviour {
             listScrollIems.Remove(nativeItem);
             nativeItem.transform.SetParent(null);
             nativeItem.transform.localPosition = new Vector3(0, 0, nativeItem.transform.localPosition.z);
+            DestroyItemScroll();
             itemToDestroy = nativeItem;
             Invoke("DestroyItemScroll", 0.1f);
             Invoke("LoadPool", 1.1f);

@@ -22,10 +22,11 @@ public class Piercing : MonoBehaviour {
 	
 	void LateUpdate()
 	{
-		// A new Mesh is allocated every frame and not destroyed.
+		// The mesh baked for this frame is destroyed once read.
 		Mesh mesh = new Mesh();
 		skin.BakeMesh(mesh);
 		Vector3 vec = mesh.vertices[index];
+		Destroy(mesh);
 		transform.position = transform.parent.parent.TransformPoint(vec);
 	}
 }

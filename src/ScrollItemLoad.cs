@@ -16,6 +16,7 @@ public class ScrollItemLoad : ScrollItem<SaveItem>
     private GameObject loading;
 
     private bool isDirty;
+    private bool holdsSemafor;
     private Texture2D tex;
 
     public new void Start()
@@ -156,6 +157,9 @@ public class ScrollItemLoad : ScrollItem<SaveItem>
         isDirty = true; // Set download canceler
         data = null;
         transform.parent = null;
+        // A stopped DownloadImage gives back its place in semafor here.
+        if (holdsSemafor)
+            GlobalVariables.semafor--;
         StopAllCoroutines();
         Destroy(tex);
         Destroy(gameObject);
@@ -171,6 +175,7 @@ public class ScrollItemLoad : ScrollItem<SaveItem>
     {
         loading.GetComponent<Animation>().Stop("Loading0-360");
         loading.SetActive(false);
+        holdsSemafor = false;
     }
 
     private IEnumerator DownloadImage(string urlThumb)
@@ -197,6 +202,7 @@ public class ScrollItemLoad : ScrollItem<SaveItem>
         }
 
         GlobalVariables.semafor++;
+        holdsSemafor = true;
 
         isDirty = false;
 

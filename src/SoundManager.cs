@@ -12,11 +12,6 @@ public class SoundManager : MonoBehaviour
 
     private void Awake()
     {
-        click = transform.Find("SoundClick").gameObject;
-        shutter = transform.Find("SoundShutter").gameObject;
-        buy = transform.Find("SoundBuy").gameObject;
-        popout = transform.Find("SoundPopout").gameObject;
-
         if (PlayerPrefs.HasKey("SoundOn"))
         {
             // Any stored value other than 0 counts as on.
@@ -28,12 +23,18 @@ public class SoundManager : MonoBehaviour
             SoundOn();
         }
 
-        // The object survives scene loads. Any later copy destroys itself in Awake.
+        // The object survives scene loads. Any later copy destroys itself in Awake, before it
+        // can point the static sounds at its own children.
         DontDestroyOnLoad(gameObject);
         if (FindObjectsOfType(GetType()).Length > 1)
         {
             DestroyImmediate(gameObject);
+            return;
         }
+        click = transform.Find("SoundClick").gameObject;
+        shutter = transform.Find("SoundShutter").gameObject;
+        buy = transform.Find("SoundBuy").gameObject;
+        popout = transform.Find("SoundPopout").gameObject;
     }
 
     void Start()

@@ -94,6 +94,14 @@ public class MakeUpTests : GameTest
         Run("click " + Item + "2");
         Stroke(OnFace(0.4f, 0.2f), OnFace(0.42f, 0.2f), OnFace(0.44f, 0.2f));
         Assert.True(Texel(Shader.GetGreenSljokiceTex(), 204, 102).a > 0);
+
+        // The clear colour only takes paint away, its soft edge too.
+        Color32[] before = Shader.GetGreenTex().GetPixels32();
+        Run("click " + Item + "0");
+        Stroke(OnFace(0.51f, 0.3f));
+        Color32[] after = Shader.GetGreenTex().GetPixels32();
+        Assert.Contains(Enumerable.Range(0, after.Length), i => after[i].a < before[i].a);
+        Assert.All(Enumerable.Range(0, after.Length), i => Assert.True(after[i].a <= before[i].a));
     }
 
     [Fact]
@@ -117,17 +125,27 @@ public class MakeUpTests : GameTest
         Stroke(OnFace(0.4f, 0.3f));
         Assert.True(Texel(Shader.GetGreenTex(), 204, 153).a > 0);
         Assert.Equal(Texel(Shader.GetGreenTex(), 204, 153), Texel(Shader.GetGreenTex(), 512 - 204, 153));
+
+        // The glitter mask is mirrored too, the round brush's empty corners with it.
+        Run("click " + Item + "2");
+        Stroke(OnFace(0.4f, 0.35f), OnFace(0.41f, 0.35f));
+        Color32[] mask = Shader.GetGreenSljokiceTex().GetPixels32();
+        Assert.True(mask[179 * 512 + 207].a > 0);
+        for (int y = 160; y < 200; y++) for (int x = 1; x < 512; x++) Assert.Equal(mask[y * 512 + x].a, mask[y * 512 + 512 - x].a);
     }
 
     [Fact]
     public void PointBrushStampsTheAtlas()
     {
-        Paint.teksturaCetkice.SetPixels32(Enumerable.Repeat(new Color32(255, 255, 255, 255), 1024 * 1024).ToArray());
+        // Only a block in the atlas's middle is opaque: the stamp is centred on the touch.
+        Paint.teksturaCetkice.SetPixels32(Enumerable.Range(0, 1024 * 1024).Select(i => System.Math.Abs(i % 1024 - 512) < 64 && System.Math.Abs(i / 1024 - 512) < 64 ? new Color32(255, 255, 255, 255) : new Color32()).ToArray());
         Run("click Canvas/MakeUpDesk/Lips", "wait 2.1", "click Canvas/MakeUpDesk/PointBrushQuater");
         Assert.True(Paint.teksturaSaBojenjem);
         Assert.Equal(4, Paint.scaleTex);
         Stroke(OnFace(0.5f, 0.3f));
-        Assert.True(Texel(Shader.GetGreenTex(), 256 + 60, 153).a > 0);
+        Assert.True(Texel(Shader.GetGreenTex(), 256 + 14, 153).a > 0);
+        Assert.True(Texel(Shader.GetGreenTex(), 256 - 14, 153).a > 0);
+        Assert.Equal(0, Texel(Shader.GetGreenTex(), 256 + 20, 153).a);
     }
 
     [Fact]
@@ -239,5 +257,9 @@ public class MakeUpTests : GameTest
         Color32 c = Texel(Shader.GetGreenTex(), 10, 10);
         Assert.Equal(255, c.a);
         Assert.Equal((Color32)((ColorID)Parser.GetCategoryShop("Patern_RGB")[2]).color, new Color32(c.r, c.g, c.b, 255));
+
+        // In glitter the mask takes the pattern over the whole texture.
+        Run("click " + Item + "2", "call Farbanje SetPatern");
+        Assert.Equal(255, Texel(Shader.GetGreenSljokiceTex(), 400, 400).a);
     }
 }

@@ -58,11 +58,15 @@ public class PluginTests : GameTest
         cms.IsActionLoaded("reward");
         cms.GetValueFromServer("daily", "dailyReward");
         cms.GetCurrentTimeFromServer();
+#pragma warning disable CS0618
+        cms.GetValueFromServerWithValues(3, 4);
+#pragma warning restore CS0618
         Assert.True(Device("showBanner", "top"));
         Assert.True(Device("hideBanner"));
         Assert.True(Device("isActionLoaded", "reward"));
         Assert.True(Device("getValue", "daily", "dailyReward"));
         Assert.True(Device("getCurrentTimeFromServer"));
+        Assert.True(Device("getValueFromServer", "3", "4"));
 
         // Every button under the canvas plays the click and asks for the ad of its tag.
         Find("Canvas/FaceHairMenu/Back").tag = "Back";

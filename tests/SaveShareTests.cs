@@ -96,7 +96,8 @@ public class SaveShareTests : GameTest
     [Fact]
     public void DeleteRemovesTheSaveEverywhere()
     {
-        Run("click Canvas/ShareMenu/Save", "wait 0.2", "click Canvas/ShareMenu/Save", "wait 0.2", "click Canvas/MainMenu/LoadButton");
+        // The top save is deleted while its thumbnail loads.
+        Run("click Canvas/ShareMenu/Save", "wait 0.2", "click Canvas/ShareMenu/Save", "wait 0.2", "click Canvas/MainMenu/LoadButton", "wait 0.07");
         Run("click " + Saves + "0/Delete");
         Assert.Equal(LanguageManager.listPopUpText[2].pitanje, Get<Text>("Canvas/PopUpYesNo/Question").text);
         Run("click Canvas/PopUpYesNo/Yes", "wait 0.6");
@@ -104,6 +105,7 @@ public class SaveShareTests : GameTest
         Assert.False(File.Exists(Path.Combine(data, "Save/XML/SakaSave3.xml")));
         Assert.Equal(new[] { "2" }, XElement.Load(Path.Combine(data, "Save/XML/SavedItems.xml")).Elements("saveItem").Select(e => e.Attribute("indexName").Value));
         Assert.Equal(new[] { 2 }, Listed);
+        Assert.Equal(0, GlobalVariables.semafor);
     }
 
     [Fact]
@@ -145,6 +147,13 @@ public class SaveShareTests : GameTest
         Assert.True(Find("Canvas/PopUpInfo").activeSelf);
         Assert.False(Find("Canvas/LoadingGear").activeSelf);
         Assert.Equal(2, Debug.logs.Count(l => l.message == "LoginCallback"));
+
+        // A refused publish permission is asked for once, not again and again.
+        FB.LogOut();
+        FB.declined.Add("publish_actions");
+        Run("click Canvas/ShareMenu/Send", "wait 1");
+        Assert.Equal(4, Debug.logs.Count(l => l.message == "LoginCallback"));
+        Assert.Single(FB.feed);
     }
 
     [Fact]
@@ -204,6 +213,8 @@ public class SaveShareTests : GameTest
         System.Threading.Thread.Sleep(1100);
         Run("wait 0.1");
         Assert.StartsWith("fb://page/", Application.lastURL);
+        Run("wait 0.5");
+        Assert.Empty(FB.feed);
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 // Stand-in for the Facebook SDK, a sign-in service these machines cannot reach: one local user and
-// no credentials. A login grants what it asks for; posts are kept here and under persistentDataPath.
+// no credentials. A login grants what it asks for, bar what the host has the user refuse; posts are
+// kept here and under persistentDataPath.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -33,10 +34,12 @@ namespace Facebook.Unity
         static readonly HashSet<string> granted = new HashSet<string>();
         // Host side: the messages posted, with a photo or to the feed, in order.
         public static readonly List<string> feed = new List<string>();
+        // Host side: the permissions the user refuses when asked.
+        public static readonly HashSet<string> declined = new HashSet<string>();
         public static bool IsLoggedIn { get; private set; }
 
         // Host side: a new start of the program.
-        public static void Reset() { IsLoggedIn = false; granted.Clear(); feed.Clear(); }
+        public static void Reset() { IsLoggedIn = false; granted.Clear(); feed.Clear(); declined.Clear(); }
 
         // Completes on the next frame.
         public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity, string authResponse) => Engine.Later(0, () => onInitComplete());
@@ -47,7 +50,7 @@ namespace Facebook.Unity
         static void LogIn(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback) => Engine.Later(Time.deltaTime, () =>
         {
             IsLoggedIn = true;
-            granted.UnionWith(permissions);
+            granted.UnionWith(permissions.Except(declined));
             callback(new Result { RawResult = JsonSerializer.Serialize(new { granted_permissions = granted }) });
         });
 
@@ -60,7 +63,8 @@ namespace Facebook.Unity
             string message = formData != null && formData.fields.TryGetValue("message", out object m) ? (string)m : "";
             if (!IsLoggedIn) result.Error = "Not logged in";
             else if (query == "me/permissions")
-                result.RawResult = JsonSerializer.Serialize(new { data = granted.Select(p => new { permission = p, status = "granted" }) });
+                result.RawResult = JsonSerializer.Serialize(new { data = granted.Select(p => new { permission = p, status = "granted" })
+                    .Concat(declined.Select(p => new { permission = p, status = "declined" })) });
             else if (query == "me/photos" && formData != null && formData.fields.TryGetValue("photo", out object photo))
             {
                 string id = "photo_" + System.DateTime.Now.Ticks;

@@ -202,6 +202,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => 1f / 60f;
+        public static float unscaledDeltaTime => deltaTime;
         public static float time { get; internal set; }
         public static float realtimeSinceStartup => time;
         public static float timeScale = 1f;

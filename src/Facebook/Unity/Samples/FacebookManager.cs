@@ -303,6 +303,7 @@ namespace Facebook.Unity.Samples
 					foreach (Dictionary<string,object> item in (List<object>)jsonData["data"]) {
 						if(item["permission"].ToString() == "publish_actions"){
 							if(item["status"].ToString() == "granted") {
+								isAlreadyCallGetPermisson = false;
 								UploadPhotoOnFacebook();
 								return;
 							}else{
@@ -323,12 +324,12 @@ namespace Facebook.Unity.Samples
 					}
 
 					// Permission not listed at all: ask for it once, then clear the flag on the
-					// next pass.
+					// next pass. A request just made keeps its flag.
 					if(requestLogIn && !isAlreadyCallGetPermisson){
 						isAlreadyCallGetPermisson = true;
 						var perms = new List<string>(){"publish_actions"};
 						FB.LogInWithPublishPermissions(perms, LoginCallback);
-					}else{
+					}else if(requestLogIn){
 						isAlreadyCallGetPermisson = false;
 					}
 
