@@ -58,9 +58,9 @@ public class PluginTests : GameTest
         cms.IsActionLoaded("reward");
         cms.GetValueFromServer("daily", "dailyReward");
         cms.GetCurrentTimeFromServer();
-#pragma warning disable CS0618
+#pragma warning disable CS0612
         cms.GetValueFromServerWithValues(3, 4);
-#pragma warning restore CS0618
+#pragma warning restore CS0612
         Assert.True(Device("showBanner", "top"));
         Assert.True(Device("hideBanner"));
         Assert.True(Device("isActionLoaded", "reward"));
