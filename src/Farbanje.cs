@@ -632,8 +632,6 @@ public class Farbanje : MonoBehaviour
                                 bojaNova = bojaFarbe;
                                 if (bojaCetkice.a > 0)
                                     bojaNova.a = (byte)Mathf.Clamp(255 - bojaCetkice.a, 0, Mathf.Min(230, bojaFarbe.a));
-                                else
-                                    bojaNova.a = bojaFarbe.a;
                             }
                             else
                                 bojaNova.a = 0;

@@ -175,6 +175,7 @@ public class ScrollItemLoad : ScrollItem<SaveItem>
     {
         loading.GetComponent<Animation>().Stop("Loading0-360");
         loading.SetActive(false);
+        // Every exit of DownloadImage ends here, after giving back its place in semafor.
         holdsSemafor = false;
     }
 

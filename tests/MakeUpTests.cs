@@ -101,7 +101,7 @@ public class MakeUpTests : GameTest
         Stroke(OnFace(0.51f, 0.3f));
         Color32[] after = Shader.GetGreenTex().GetPixels32();
         Assert.Contains(Enumerable.Range(0, after.Length), i => after[i].a < before[i].a);
-        Assert.All(Enumerable.Range(0, after.Length), i => Assert.True(after[i].a <= before[i].a));
+        Assert.DoesNotContain(Enumerable.Range(0, after.Length), i => after[i].a > before[i].a);
     }
 
     [Fact]
