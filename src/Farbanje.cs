@@ -117,8 +117,8 @@ public class Farbanje : MonoBehaviour
         listTextureMaskaSljokice = new List<Texture2D>();
         // These clear copies are snapshots of the textures before any painting. ResetTexture and
         // Clear restore from them, so they must be taken before anything draws.
-        teksturaFarbeClear = Instantiate(teksturaFarbe) as Texture2D;
-        teksturaFarbeClearMaskaSljokice = Instantiate(teksturaFarbeMaskaSljokice) as Texture2D;
+        teksturaFarbeClear = Instantiate(teksturaFarbe);
+        teksturaFarbeClearMaskaSljokice = Instantiate(teksturaFarbeMaskaSljokice);
         poludimenzijaMax = poludimenzija;
         SetNokatZaFrabanje(0);
         LoadTextureFromHead();
@@ -273,8 +273,8 @@ public class Farbanje : MonoBehaviour
     /// </summary>
     private void PushToUndo()
     {
-        listUndo.Add(Instantiate(teksturaFarbe) as Texture2D);
-        listUndoMaskaSljokice.Add(Instantiate(teksturaFarbeMaskaSljokice) as Texture2D);
+        listUndo.Add(Instantiate(teksturaFarbe));
+        listUndoMaskaSljokice.Add(Instantiate(teksturaFarbeMaskaSljokice));
         if (listUndo.Count > maxUndo)
         {
             Destroy(listUndo[0]);
@@ -795,8 +795,8 @@ public class Farbanje : MonoBehaviour
 
             // Integer halves of the stamp size. For a 63 x 63 stamp the half is 31, and the centre
             // index is 31*63 + 31 = 1984; a 64 x 64 stamp has the same halves.
-            poluvisinaCetkice = (int)Mathf.Floor((dimenzijeCetkice.y - 1) / 2);
-            polusirinaCetkice = (int)Mathf.Floor((dimenzijeCetkice.x - 1) / 2);
+            poluvisinaCetkice = (dimenzijeCetkice.y - 1) / 2;
+            polusirinaCetkice = (dimenzijeCetkice.x - 1) / 2;
             cetIndexCentra = poluvisinaCetkice * dimenzijeCetkice.x + polusirinaCetkice;
         }
     }
@@ -943,8 +943,8 @@ public class Farbanje : MonoBehaviour
                     else
                         recAlfa = 0;
 
-                    alfa1 = (byte)bojaFarbe.a;
-                    alfa2 = (byte)bojaCetkice.a;
+                    alfa1 = bojaFarbe.a;
+                    alfa2 = bojaCetkice.a;
 
                     bojaNova.a = (byte)Mathf.Max(alfa1, alfa2);
                     bojaFarbe = bojaNova;
@@ -1036,7 +1036,7 @@ public class Farbanje : MonoBehaviour
         {
             // The current pixels are copied, and after one frame they are written back into the
             // texture.
-            Texture2D tempTeksturaFarbe = Instantiate(teksturaFarbe) as Texture2D;
+            Texture2D tempTeksturaFarbe = Instantiate(teksturaFarbe);
             yield return null;
             arrayFarbe = null;
             arrayFarbe = tempTeksturaFarbe.GetPixels32();

@@ -188,7 +188,7 @@ public class FarbanjeManager : MonoBehaviour
                 break;
         }
         // Runs in every mode; a null color throws here.
-        farbanje.bojaAlfe = (Color32)color.colorLipstick.color;
+        farbanje.bojaAlfe = color.colorLipstick.color;
     }
 
     /// <summary>

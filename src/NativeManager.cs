@@ -80,7 +80,7 @@ public class NativeManager : MonoBehaviour {
 
     void LoadCover1()
     {
-        GameObject newNative = Instantiate(nativeCoverPrefab.gameObject, nativeCoverPrefab.transform.position, nativeCoverPrefab.transform.rotation) as GameObject;
+        GameObject newNative = Instantiate(nativeCoverPrefab.gameObject, nativeCoverPrefab.transform.position, nativeCoverPrefab.transform.rotation);
         newNative.name = "NativeAdCover";
         nativeCoverScena1 = newNative.GetComponent<NativeAdTest>();
         LoadCover(nativeCoverScena1, newNative);
@@ -91,7 +91,7 @@ public class NativeManager : MonoBehaviour {
     #region Cover2
     void LoadCover2()
     {
-        GameObject newNative = Instantiate(nativeCoverPrefab2.gameObject, nativeCoverPrefab2.transform.position, nativeCoverPrefab2.transform.rotation) as GameObject;
+        GameObject newNative = Instantiate(nativeCoverPrefab2.gameObject, nativeCoverPrefab2.transform.position, nativeCoverPrefab2.transform.rotation);
         newNative.name = "NativeAdCover2";
         nativeCoverScena2 = newNative.GetComponent<NativeAdTest>();
         LoadCover(nativeCoverScena2, newNative);
@@ -203,7 +203,7 @@ public class NativeManager : MonoBehaviour {
                 yield break;
             }
 
-            GameObject tempNativeAd = Instantiate(nativeIconPrefab.gameObject, nativeCoverPrefab.transform.position, nativeCoverPrefab.transform.rotation) as GameObject;
+            GameObject tempNativeAd = Instantiate(nativeIconPrefab.gameObject, nativeCoverPrefab.transform.position, nativeCoverPrefab.transform.rotation);
             tempNativeAd.transform.SetParent(scrollParent);
             tempNativeAd.transform.localScale = scrollParent.localScale;
             tempNativeAd.transform.localPosition = new Vector3(0, 0, 0);

@@ -98,7 +98,7 @@ public class PatternCreator : MonoBehaviour {
 		// The previous blend is destroyed each call, so a texture returned earlier becomes
 		// invalid.
 		DestroyImmediate (newBlend);
-		newBlend = Instantiate (texBase) as Texture2D;
+		newBlend = Instantiate (texBase);
         // The string "null" means no pattern: the copied base is returned unchanged.
         if (Aplikacija.girlGlobal.girlData.paternItem.materialTextura == "null")
         {

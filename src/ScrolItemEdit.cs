@@ -33,7 +33,7 @@ public class ScrolItemEdit : ScrollItem<LipstickItem> {
 		// A fully transparent colour is shown as a clear-swatch sprite, with the background image
 		// hidden.
 		if(data.colorLipstick.color.a ==0){
-			((Image) transform.GetComponent<Image>()).enabled = false;
+			transform.GetComponent<Image>().enabled = false;
 			transform.Find ("ImageColor").GetComponent<Image>().sprite=Aplikacija.Instance.editColorClear;
 			transform.Find ("ImageColor").GetComponent<Image>().color=Color.white;
 		}else{

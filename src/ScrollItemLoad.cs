@@ -274,8 +274,8 @@ public class ScrollItemLoad : ScrollItem<SaveItem>
         {
             Sprite sprite = new Sprite();
             // Crops the centre square of a landscape thumbnail. For 1280x720, x = (1280-720)/2 =
-            // 280, giving a 720x720 rect. The division is integer before the cast.
-            sprite = Sprite.Create(tex, new Rect((float)((tex.width - tex.height) / 2), 0, tex.height, tex.height), new Vector2(0, 0));
+            // 280, giving a 720x720 rect. The division is integer.
+            sprite = Sprite.Create(tex, new Rect((tex.width - tex.height) / 2, 0, tex.height, tex.height), new Vector2(0, 0));
             gameObject.transform.Find("Images").Find("Image").GetComponent<Image>().sprite = sprite;
             gameObject.transform.Find("Images").Find("Image").GetComponent<Image>().color = Color.white;
         }
