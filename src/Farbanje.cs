@@ -215,7 +215,6 @@ public class Farbanje : MonoBehaviour
 
     public void Clear()
     {
-        arrayFarbe = null;
         arrayFarbe = teksturaFarbeClear.GetPixels32();
         if (teksturaFarbe == null)
         {
@@ -224,7 +223,6 @@ public class Farbanje : MonoBehaviour
         teksturaFarbe.SetPixels32(arrayFarbe);
         teksturaFarbe.Apply(false, false);
 
-        arrayFarbeMaskaSljokice = null;
         arrayFarbeMaskaSljokice = teksturaFarbeClearMaskaSljokice.GetPixels32();
         if (teksturaFarbeMaskaSljokice == null)
         {
@@ -414,25 +412,14 @@ public class Farbanje : MonoBehaviour
                 {
                     if (parametarskaCetkica || sprejCetkica)
                     {
-                        float t0;
-                        float t1;
-                        t0 = Time.realtimeSinceStartup;
                         Point[] arrayTacakaZaFarbanje = NamestiListuTacakaZaFarbanje();
                         int brPonavljanjaBojenja = arrayTacakaZaFarbanje.Length;
-                        t0 = Time.realtimeSinceStartup;
                         NamestiListuBojaZaTexturu(arrayTacakaZaFarbanje, brPonavljanjaBojenja, false);
-                        t0 = Time.realtimeSinceStartup;
                         teksturaFarbe.SetPixels32(arrayFarbe);
-                        t0 = Time.realtimeSinceStartup;
                         teksturaFarbe.Apply(false, false);
                         isDrawSomething = true;
-                        t0 = Time.realtimeSinceStartup;
-                        t0 = Time.realtimeSinceStartup;
                         teksturaFarbeMaskaSljokice.SetPixels32(arrayFarbeMaskaSljokice);
-                        t1 = Time.realtimeSinceStartup;
                         teksturaFarbeMaskaSljokice.Apply(false, false);
-                        t1 = Time.realtimeSinceStartup;
-                        t1 = Time.realtimeSinceStartup;
                         texPozicijaOld = texPozicija;
                         lastDistance = distanceToCheck;
                     }
@@ -670,8 +657,7 @@ public class Farbanje : MonoBehaviour
                     }
                     else
                     {
-                        byte clearMask = 0;
-                        arrayFarbeMaskaSljokice[brInd] = new Color32(clearMask, clearMask, clearMask, clearMask);
+                        arrayFarbeMaskaSljokice[brInd] = new Color32(0, 0, 0, 0);
                     }
 
                     if (isMirror)
@@ -956,14 +942,11 @@ public class Farbanje : MonoBehaviour
                 int indMask = i * 512 + j;
                 if (lakType == "glitter")
                 {
-                    byte maskColor = 0;
-                    arrayFarbeMaskaSljokice[indMask] = new Color32(maskColor, maskColor, maskColor, (byte)Mathf.Clamp(arrayFarbeMaskaSljokice[indMask].a + bojaCetkice.a, 0, 255));
+                    arrayFarbeMaskaSljokice[indMask] = new Color32(0, 0, 0, (byte)Mathf.Clamp(arrayFarbeMaskaSljokice[indMask].a + bojaCetkice.a, 0, 255));
                 }
                 else
                 {
-                    byte maskColor = 255;
-
-                    arrayFarbeMaskaSljokice[indMask] = new Color32(maskColor, maskColor, maskColor, (byte)Mathf.Clamp(arrayFarbeMaskaSljokice[indMask].a - bojaCetkice.a, 0, 255));
+                    arrayFarbeMaskaSljokice[indMask] = new Color32(255, 255, 255, (byte)Mathf.Clamp(arrayFarbeMaskaSljokice[indMask].a - bojaCetkice.a, 0, 255));
                 }
             }
         }
@@ -1038,7 +1021,6 @@ public class Farbanje : MonoBehaviour
             // texture.
             Texture2D tempTeksturaFarbe = Instantiate(teksturaFarbe);
             yield return null;
-            arrayFarbe = null;
             arrayFarbe = tempTeksturaFarbe.GetPixels32();
             teksturaFarbe.SetPixels32(arrayFarbe);
             teksturaFarbe.Apply(false, false);

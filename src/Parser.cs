@@ -19,8 +19,6 @@ public class Parser {
 	static private Dictionary<string, List<object>> dicCategoryShop;
 	static public int saveIndex = 2;
 
-	static private Dictionary<string, int> cc;
-
     public Parser()
     {
 	}

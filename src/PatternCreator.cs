@@ -105,14 +105,12 @@ public class PatternCreator : MonoBehaviour {
             return newBlend;
         }
 
-        Color32[] arrBase = new Color32[newBlend.width*newBlend.height];
-		arrBase = texBase.GetPixels32();
+        Color32[] arrBase = texBase.GetPixels32();
 				
         Color32[] arrPattern;
         int count = 0;
         if (Aplikacija.girlGlobal.girlData.paternItem.size == 0)
         {
-            arrPattern = new Color32[texPatternHalf.width * texPatternHalf.height];
             arrPattern = texPatternHalf.GetPixels32();
             // The atlas is 4 tiles wide, so count is one tile's side in pixels, e.g. 512 px width
             // gives 128.
@@ -120,7 +118,6 @@ public class PatternCreator : MonoBehaviour {
         }        
         else
         {
-            arrPattern = new Color32[texPattern.width * texPattern.height];
             arrPattern = texPattern.GetPixels32();
             count = texPattern.width / 4;
         }

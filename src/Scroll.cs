@@ -157,8 +157,6 @@ public class Scroll : MonoBehaviour
 
         float childNumber = transform.childCount - 1;
 
-        float sizeItem = 1 / childNumber;
-
         float sizeScroll = 0;
         float position = 0;
         if (transform.parent.GetComponent<ScrollRect>().horizontalScrollbar != null)
@@ -179,9 +177,6 @@ public class Scroll : MonoBehaviour
         float startPosition = (1 - position) * childNumber - sizeScroll * childNumber;
         float endPosition = (1 - position) * childNumber + sizeScroll * childNumber + 1;
         inScrollFunction = true;
-
-        int i = 0;
-        int j = 0;
 
         inScrollFunction = false;
     }

@@ -207,10 +207,9 @@ public class ScrollItemLoad : ScrollItem<SaveItem>
 
         isDirty = false;
 
-        string url = urlThumb;
-        if (url.Contains("://"))
+        if (urlThumb.Contains("://"))
         {
-            WWW www = new WWW(url);
+            WWW www = new WWW(urlThumb);
             yield return www;
 
             if (www.error != null)
@@ -240,7 +239,7 @@ public class ScrollItemLoad : ScrollItem<SaveItem>
         }
         else
         {
-            WWW www = new WWW("file://" + url);
+            WWW www = new WWW("file://" + urlThumb);
             yield return www;
 
             if (www.error != null)
@@ -272,10 +271,9 @@ public class ScrollItemLoad : ScrollItem<SaveItem>
 
         if (tex != null)
         {
-            Sprite sprite = new Sprite();
             // Crops the centre square of a landscape thumbnail. For 1280x720, x = (1280-720)/2 =
             // 280, giving a 720x720 rect. The division is integer.
-            sprite = Sprite.Create(tex, new Rect((tex.width - tex.height) / 2, 0, tex.height, tex.height), new Vector2(0, 0));
+            Sprite sprite = Sprite.Create(tex, new Rect((tex.width - tex.height) / 2, 0, tex.height, tex.height), new Vector2(0, 0));
             gameObject.transform.Find("Images").Find("Image").GetComponent<Image>().sprite = sprite;
             gameObject.transform.Find("Images").Find("Image").GetComponent<Image>().color = Color.white;
         }

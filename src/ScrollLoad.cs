@@ -45,8 +45,6 @@ public class ScrollLoad : Scroll
 
         float childNumber = transform.childCount - 1;
 
-        float sizeItem = 1 / childNumber;
-
         float sizeScroll = 0;
         float position = 0;
 

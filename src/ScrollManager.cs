@@ -25,7 +25,6 @@ public class ScrollManager : MonoBehaviour
     public Sprite spriteModel;
 
     private Scroll scroll;
-    private static Dictionary<string, int> cf;
 
 
     public void Awake()

@@ -88,7 +88,6 @@ public class ShareManager : MonoBehaviour
 
         if (textureShare != null)
         {
-            sprite = new Sprite();
             // The texture is already square, so the y offset is 0 and the sprite covers all of it.
             sprite = Sprite.Create(textureShare, new Rect(0, (textureShare.height - textureShare.width) / 2, textureShare.width, textureShare.width), new Vector2(0, 0));
             uiImgShare.sprite = sprite;

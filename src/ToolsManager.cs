@@ -34,12 +34,11 @@ public class ToolsManager : MonoBehaviour
     {
         // Find returns null for a missing child, and .gameObject then throws, so these child names
         // must match exactly.
-        var children = transform;
-        lipstick = children.Find("Lipstick").gameObject;
-        powder = children.Find("Powder").gameObject;
-        eyeshadow = children.Find("Eyeshadow").gameObject;
-        eyeliner = children.Find("Eyeliner").gameObject;
-        corrector = children.Find("Corrector").gameObject;
+        lipstick = transform.Find("Lipstick").gameObject;
+        powder = transform.Find("Powder").gameObject;
+        eyeshadow = transform.Find("Eyeshadow").gameObject;
+        eyeliner = transform.Find("Eyeliner").gameObject;
+        corrector = transform.Find("Corrector").gameObject;
     }
 
     // Use this for initialization
