@@ -46,66 +46,66 @@ public class CameraMove : MonoBehaviour
     /// </summary>
     public void AnimeMode()
     {
-        Vector3 v = arrCameraPosition[0];
-        string ss = "default";
+        Vector3 target = arrCameraPosition[0];
+        string trigger = "default";
         switch (GlobalVariables.currentMode)
         {
             case GlobalVariables.Mode.Idle:
-                ss = "idle";
+                trigger = "idle";
                 break;
             case GlobalVariables.Mode.ShareIdle:
-                v = arrCameraPosition[6];
-                ss = "shareIdle";
+                target = arrCameraPosition[6];
+                trigger = "shareIdle";
                 break;
             case GlobalVariables.Mode.Usta:
-                v = arrCameraPosition[1];
-                ss = "usta";
+                target = arrCameraPosition[1];
+                trigger = "usta";
                 break;
             case GlobalVariables.Mode.Senka:
                 if (GlobalVariables.isLeftSide == false)
                 {
-                    v = arrCameraPosition[2];
-                    ss = "desniOci";
+                    target = arrCameraPosition[2];
+                    trigger = "desniOci";
                 }
                 else
                 {
-                    v = arrCameraPosition[3];
-                    ss = "oci";
+                    target = arrCameraPosition[3];
+                    trigger = "oci";
                 }
                 break;
             case GlobalVariables.Mode.Obrazi:
                 if (GlobalVariables.isLeftSide == false)
                 {
-                    v = arrCameraPosition[4];
-                    ss = "desniObraz";
+                    target = arrCameraPosition[4];
+                    trigger = "desniObraz";
                 }
                 else
                 {
-                    v = arrCameraPosition[5];
-                    ss = "leviObraz";
+                    target = arrCameraPosition[5];
+                    trigger = "leviObraz";
                 }
                 break;
             case GlobalVariables.Mode.Liner:
                 if (GlobalVariables.isLeftSide == false)
                 {
-                    v = arrCameraPosition[2];
-                    ss = "desniOci";
+                    target = arrCameraPosition[2];
+                    trigger = "desniOci";
                 }
                 else
                 {
-                    v = arrCameraPosition[3];
-                    ss = "oci";
+                    target = arrCameraPosition[3];
+                    trigger = "oci";
                 }
                 break;
             default:
                 break;
         }
 
-        animator.SetTrigger(ss);
+        animator.SetTrigger(trigger);
         // Stops any move in progress so two coroutines never fight over the position; string-based
         // start and stop must use the same name.
         StopCoroutine("Movement");
-        StartCoroutine("Movement", v);
+        StartCoroutine("Movement", target);
     }
 
     /// <summary>

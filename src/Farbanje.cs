@@ -796,20 +796,20 @@ public class Farbanje : MonoBehaviour
         if (GlobalVariables.currentMode == GlobalVariables.Mode.None)
             return false;
 
-        int ignoreGiro = 1;
+        int defaultLayerMask = 1;
         // Layer 9 and layer mask 1 (the Default layer) are both tried. The tool follows whichever
         // is hit. Only a Default-layer hit with a MeshCollider yields a texel.
         int layer_mask = 1 << 9;
         Ray ray = kamera.ScreenPointToRay(rayVector);
 
-        if (!Physics.Raycast(ray, out pogodak, 500, layer_mask) && !Physics.Raycast(ray, out pogodak, 500, ignoreGiro))
+        if (!Physics.Raycast(ray, out pogodak, 500, layer_mask) && !Physics.Raycast(ray, out pogodak, 500, defaultLayerMask))
             return false;
 
         Vector3 pos = pogodak.point;
         toolDraw.transform.position = new Vector3(pos.x, pos.y, toolDraw.transform.position.z);
         menuManger.PlayStopSingleAnimaton(animatorDesk);
 
-        if (Physics.Raycast(ray, out pogodak, 500, ignoreGiro))
+        if (Physics.Raycast(ray, out pogodak, 500, defaultLayerMask))
         {
             pos = pogodak.point;
             toolDraw.transform.position = pos;

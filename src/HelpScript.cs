@@ -15,18 +15,18 @@ public class HelpScript : MonoBehaviour
     {
         foreach (Transform child in root.transform)
         {
-            GameObject child1 = child.gameObject;
+            GameObject childGO = child.gameObject;
             // Any interactive control in the tree gets the component that stops model rotation, so
             // dragging UI does not turn the head.
-            if (child1.transform.GetComponent<UnityEngine.UI.Button>() != null
-                || child1.transform.GetComponent<UnityEngine.UI.Slider>() != null
-                || child1.transform.GetComponent<UnityEngine.UI.ScrollRect>() != null
-                || child1.transform.GetComponent<UnityEngine.UI.Scrollbar>() != null)//neka "lista elemenata"
+            if (childGO.transform.GetComponent<UnityEngine.UI.Button>() != null
+                || childGO.transform.GetComponent<UnityEngine.UI.Slider>() != null
+                || childGO.transform.GetComponent<UnityEngine.UI.ScrollRect>() != null
+                || childGO.transform.GetComponent<UnityEngine.UI.Scrollbar>() != null)//neka "lista elemenata"
             {
-                child1.AddComponent<ScrollBarDisableRotOfModel>();
+                childGO.AddComponent<ScrollBarDisableRotOfModel>();
             }
             // Goes down the whole tree, including children of matched controls.
-            AddScirptToGuiELements(child1);
+            AddScirptToGuiELements(childGO);
         }
     }
 
@@ -34,8 +34,8 @@ public class HelpScript : MonoBehaviour
     {
         foreach (Transform child in root.transform)
         {
-            GameObject child1 = child.gameObject;
-            UnityEngine.UI.Button btnTemp = child1.GetComponent<UnityEngine.UI.Button>();
+            GameObject childGO = child.gameObject;
+            UnityEngine.UI.Button btnTemp = childGO.GetComponent<UnityEngine.UI.Button>();
             if (btnTemp != null)
             {
                 btnTemp.onClick.AddListener(() => { ClickSound(); });
@@ -43,7 +43,7 @@ public class HelpScript : MonoBehaviour
                 // tag as the ad placement.
                 btnTemp.onClick.AddListener(() => { OpaliReklamu(btnTemp); });
             }
-            AddClickListenerToButtons(child1);
+            AddClickListenerToButtons(childGO);
         }
     }
 
@@ -61,14 +61,14 @@ public class HelpScript : MonoBehaviour
     {
         foreach (Transform child in root.transform)
         {
-            GameObject child1 = child.gameObject;
-            UnityEngine.UI.Button btnTemp = child1.GetComponent<UnityEngine.UI.Button>();
+            GameObject childGO = child.gameObject;
+            UnityEngine.UI.Button btnTemp = childGO.GetComponent<UnityEngine.UI.Button>();
             if (btnTemp != null)
             {
                 btnTemp.tag = tagName;
             }
 
-            EditTagToGuiELements(child1, tagName);
+            EditTagToGuiELements(childGO, tagName);
         }
     }
 
@@ -76,8 +76,8 @@ public class HelpScript : MonoBehaviour
     {
         foreach (Transform child in root.transform)
         {
-            GameObject child1 = child.gameObject;
-            UnityEngine.UI.Button btnTemp = child1.GetComponent<UnityEngine.UI.Button>();
+            GameObject childGO = child.gameObject;
+            UnityEngine.UI.Button btnTemp = childGO.GetComponent<UnityEngine.UI.Button>();
             // Single-letter tags work: Substring(1, 0) is empty. An empty tag would throw.
             if (btnTemp != null && btnTemp.tag != "Untagged")
             {
@@ -85,7 +85,7 @@ public class HelpScript : MonoBehaviour
                 btnTemp.tag = newStringTag;
             }
 
-            EditTagFirstLetterBig(child1);
+            EditTagFirstLetterBig(childGO);
         }
     }
 

@@ -50,15 +50,15 @@ public  class HelpTest : MonoBehaviour
     {
         foreach (Transform child in root.transform)
         {
-            GameObject child1 = child.gameObject;
-            if (child1.transform.GetComponent<UnityEngine.UI.Button>() != null
-                || child1.transform.GetComponent<UnityEngine.UI.Slider>() != null
-                || child1.transform.GetComponent<UnityEngine.UI.ScrollRect>() != null
-                || child1.transform.GetComponent<UnityEngine.UI.Scrollbar>() != null)//neka "lista elemenata"
+            GameObject childGO = child.gameObject;
+            if (childGO.transform.GetComponent<UnityEngine.UI.Button>() != null
+                || childGO.transform.GetComponent<UnityEngine.UI.Slider>() != null
+                || childGO.transform.GetComponent<UnityEngine.UI.ScrollRect>() != null
+                || childGO.transform.GetComponent<UnityEngine.UI.Scrollbar>() != null)//neka "lista elemenata"
             {
-                child1.AddComponent<ScrollBarDisableRotOfModel>();
+                childGO.AddComponent<ScrollBarDisableRotOfModel>();
             }
-            AddScirptToGuiELements(child1);
+            AddScirptToGuiELements(childGO);
         }
     }
 

@@ -44,30 +44,30 @@ public class Parser {
         List<object> listTemp = new List<object>();
 
         IEnumerable<XElement> levels = xmls.Elements("COLOR");
-        foreach (XElement xmlHairItem in levels)
+        foreach (XElement xmlColor in levels)
         {
-            ColorID hairItemTemp = new ColorID();
-            hairItemTemp.idColor = xmlHairItem.Attribute("id").Value;
+            ColorID colorTemp = new ColorID();
+            colorTemp.idColor = xmlColor.Attribute("id").Value;
 
             // A colour whose id is already a PlayerPrefs key is listed at price 0.
-            if (PlayerPrefs.HasKey(hairItemTemp.idColor))
+            if (PlayerPrefs.HasKey(colorTemp.idColor))
             {
-                hairItemTemp.price = 0;
+                colorTemp.price = 0;
             }
             else
             {
-                hairItemTemp.price = int.Parse(xmlHairItem.Attribute("price").Value);
+                colorTemp.price = int.Parse(xmlColor.Attribute("price").Value);
             }
 			
-			float red = float.Parse(xmlHairItem.Attribute("red").Value, System.Globalization.CultureInfo.InvariantCulture);
-			float green = float.Parse(xmlHairItem.Attribute("green").Value, System.Globalization.CultureInfo.InvariantCulture);
-			float blue = float.Parse(xmlHairItem.Attribute("blue").Value, System.Globalization.CultureInfo.InvariantCulture);
-			float alpha = float.Parse(xmlHairItem.Attribute("alpha").Value, System.Globalization.CultureInfo.InvariantCulture);
+			float red = float.Parse(xmlColor.Attribute("red").Value, System.Globalization.CultureInfo.InvariantCulture);
+			float green = float.Parse(xmlColor.Attribute("green").Value, System.Globalization.CultureInfo.InvariantCulture);
+			float blue = float.Parse(xmlColor.Attribute("blue").Value, System.Globalization.CultureInfo.InvariantCulture);
+			float alpha = float.Parse(xmlColor.Attribute("alpha").Value, System.Globalization.CultureInfo.InvariantCulture);
 			// Shop XML holds channels on a 0..255 scale, so each is divided down to Unity's 0..1
 			// range. For example, red 255 gives 1.0 and 128 gives about 0.502.
-			hairItemTemp.color = new Color(red / 255f, green / 255f, blue / 255f, alpha / 255f);
+			colorTemp.color = new Color(red / 255f, green / 255f, blue / 255f, alpha / 255f);
 
-			listTemp.Add(hairItemTemp);
+			listTemp.Add(colorTemp);
         }
 
         return listTemp;
@@ -75,8 +75,8 @@ public class Parser {
 
     private static ColorID GetColorID(XElement xmlColor)
     {
-        ColorID hairItemTemp = new ColorID();
-        hairItemTemp.idColor = xmlColor.Attribute("id").Value;
+        ColorID colorTemp = new ColorID();
+        colorTemp.idColor = xmlColor.Attribute("id").Value;
 
 		float red = float.Parse(xmlColor.Attribute("red").Value, System.Globalization.CultureInfo.InvariantCulture);
 		float green = float.Parse(xmlColor.Attribute("green").Value, System.Globalization.CultureInfo.InvariantCulture);
@@ -84,9 +84,9 @@ public class Parser {
 		float alpha = float.Parse(xmlColor.Attribute("alpha").Value, System.Globalization.CultureInfo.InvariantCulture);
 		// Unlike the shop reader, there is no division by 255 here, because GetColorXElement
 		// writes the already normalised 0..1 floats from Color.
-		hairItemTemp.color = new Color(red, green, blue, alpha);
+		colorTemp.color = new Color(red, green, blue, alpha);
 
-        return hairItemTemp;
+        return colorTemp;
     }
 
     private static XElement GetColorXElement(ColorID tempCol, string sufix)
@@ -122,21 +122,21 @@ public class Parser {
 		// a category name.
 		dicCategoryShop = new Dictionary<string, List<object>>();
 		
-		foreach (XElement xmlHair in categories)
+		foreach (XElement xmlCategory in categories)
 		{
-			string categoryName = xmlHair.Attribute("name").Value;
+			string categoryName = xmlCategory.Attribute("name").Value;
 			switch (categoryName)
 			{
 			case "Hair":
 				List<object> listTemp = new List<object>();
-				IEnumerable<XElement> itemsLevel = xmlHair.Elements(categoryName);
-				foreach (XElement xmlHairItem in itemsLevel)
+				IEnumerable<XElement> itemsLevel = xmlCategory.Elements(categoryName);
+				foreach (XElement xmlItem in itemsLevel)
 				{
 					HairItem hairItemTemp = new HairItem();
-                    hairItemTemp.idHair = xmlHairItem.Attribute("id").Value;
-                    hairItemTemp.price = int.Parse(xmlHairItem.Attribute("price").Value);
-                    hairItemTemp.meshName = xmlHairItem.Attribute("meshName").Value;
-                    int numIsOver = int.Parse(xmlHairItem.Attribute("isOverFace").Value);
+                    hairItemTemp.idHair = xmlItem.Attribute("id").Value;
+                    hairItemTemp.price = int.Parse(xmlItem.Attribute("price").Value);
+                    hairItemTemp.meshName = xmlItem.Attribute("meshName").Value;
+                    int numIsOver = int.Parse(xmlItem.Attribute("isOverFace").Value);
                     // Only the value 1 means over the face, and any other integer means false.
                     hairItemTemp.isOverFace = (numIsOver == 1)? true : false;
 
@@ -146,7 +146,7 @@ public class Parser {
 
 				dicCategoryShop.Add(categoryName, listTemp);
 
-                List<object> listTempColors = GetListColorIDs(xmlHair);
+                List<object> listTempColors = GetListColorIDs(xmlCategory);
                 dicCategoryShop.Add(categoryName+"_RGB", listTempColors);
                 
                 GlobalVariables.girlDataDefault.hairItem.SetItemNoColor(listTemp[0] as HairItem);
@@ -155,20 +155,20 @@ public class Parser {
                 break;
 			case "Brow":
 				listTemp = new List<object>();
-				itemsLevel = xmlHair.Elements(categoryName);
-				foreach (XElement xmlHairItem in itemsLevel)
+				itemsLevel = xmlCategory.Elements(categoryName);
+				foreach (XElement xmlItem in itemsLevel)
 				{
-					BrowItem hairItemTemp = new BrowItem();
-					hairItemTemp.idBrow = xmlHairItem.Attribute("id").Value;
-					hairItemTemp.price = int.Parse(xmlHairItem.Attribute("price").Value);
+					BrowItem browItemTemp = new BrowItem();
+					browItemTemp.idBrow = xmlItem.Attribute("id").Value;
+					browItemTemp.price = int.Parse(xmlItem.Attribute("price").Value);
 
-					hairItemTemp.positionY = float.Parse(xmlHairItem.Attribute("positionY").Value, System.Globalization.CultureInfo.InvariantCulture);
+					browItemTemp.positionY = float.Parse(xmlItem.Attribute("positionY").Value, System.Globalization.CultureInfo.InvariantCulture);
 
-					listTemp.Add(hairItemTemp);
+					listTemp.Add(browItemTemp);
 				}
 				dicCategoryShop.Add(categoryName, listTemp);
 
-                listTempColors = GetListColorIDs(xmlHair);
+                listTempColors = GetListColorIDs(xmlCategory);
                 dicCategoryShop.Add(categoryName + "_RGB", listTempColors);
 
                 GlobalVariables.girlDataDefault.browItem.SetItemNoColor(listTemp[0] as BrowItem);
@@ -176,35 +176,35 @@ public class Parser {
 
 				break;
             case "Eye":
-                listTempColors = GetListColorIDs(xmlHair);
+                listTempColors = GetListColorIDs(xmlCategory);
                 dicCategoryShop.Add(categoryName + "_RGB", listTempColors);
 
                 GlobalVariables.girlDataDefault.eyeItem.colorEye = listTempColors[0] as ColorID;
                 break;
             case "Eyelashe":
                 listTemp = new List<object>();
-                itemsLevel = xmlHair.Elements(categoryName);
-                foreach (XElement xmlHairItem in itemsLevel)
+                itemsLevel = xmlCategory.Elements(categoryName);
+                foreach (XElement xmlItem in itemsLevel)
                 {
-                    EyelasheItem hairItemTemp = new EyelasheItem();
-                    hairItemTemp.idEyelashe = xmlHairItem.Attribute("id").Value;
-                    hairItemTemp.price = int.Parse(xmlHairItem.Attribute("price").Value);
-                    hairItemTemp.texName = xmlHairItem.Attribute("texName").Value;
+                    EyelasheItem eyelasheItemTemp = new EyelasheItem();
+                    eyelasheItemTemp.idEyelashe = xmlItem.Attribute("id").Value;
+                    eyelasheItemTemp.price = int.Parse(xmlItem.Attribute("price").Value);
+                    eyelasheItemTemp.texName = xmlItem.Attribute("texName").Value;
 
-                    listTemp.Add(hairItemTemp);
+                    listTemp.Add(eyelasheItemTemp);
                 }
                 dicCategoryShop.Add(categoryName, listTemp);
 
                 // Eyelashes keep base and edge palettes in separate COLOR_BASE and COLOR_EDGE
                 // child elements. A missing element makes GetListColorIDs fail on null.
-                XElement xmlTempColor = xmlHair.Element("COLOR_BASE");
+                XElement xmlTempColor = xmlCategory.Element("COLOR_BASE");
                 listTempColors = GetListColorIDs(xmlTempColor);
                 dicCategoryShop.Add(categoryName + "_RGB_Base", listTempColors);
 
                 GlobalVariables.girlDataDefault.eyelasheItem.SetItemNoColor(listTemp[0] as EyelasheItem);
                 GlobalVariables.girlDataDefault.eyelasheItem.colorBase = listTempColors[0] as ColorID;
 
-                xmlTempColor = xmlHair.Element("COLOR_EDGE");
+                xmlTempColor = xmlCategory.Element("COLOR_EDGE");
                 listTempColors = GetListColorIDs(xmlTempColor);
                 dicCategoryShop.Add(categoryName + "_RGB_Edge", listTempColors);
 
@@ -217,13 +217,13 @@ public class Parser {
                 // These four categories share one layout. Every COLOR child becomes a LipstickItem
                 // wrapping a ColorID with the same PlayerPrefs price rule as GetListColorIDs.
                 listTemp = new List<object>();
-                itemsLevel = xmlHair.Elements("COLOR");
-                foreach (XElement xmlHairItem in itemsLevel)
+                itemsLevel = xmlCategory.Elements("COLOR");
+                foreach (XElement xmlItem in itemsLevel)
                 {
                     ColorID tempColorID = new ColorID();
                     LipstickItem lipItem = new LipstickItem();
-                    lipItem.type = xmlHairItem.Attribute("type").Value;
-                    tempColorID.idColor = xmlHairItem.Attribute("id").Value;
+                    lipItem.type = xmlItem.Attribute("type").Value;
+                    tempColorID.idColor = xmlItem.Attribute("id").Value;
 
                     if (PlayerPrefs.HasKey(tempColorID.idColor))
                     {
@@ -231,13 +231,13 @@ public class Parser {
                     }
                     else
                     {
-                        tempColorID.price = int.Parse(xmlHairItem.Attribute("price").Value);
+                        tempColorID.price = int.Parse(xmlItem.Attribute("price").Value);
                     }
 
-                    float red = float.Parse(xmlHairItem.Attribute("red").Value, System.Globalization.CultureInfo.InvariantCulture);
-                    float green = float.Parse(xmlHairItem.Attribute("green").Value, System.Globalization.CultureInfo.InvariantCulture);
-                    float blue = float.Parse(xmlHairItem.Attribute("blue").Value, System.Globalization.CultureInfo.InvariantCulture);
-                    float alpha = float.Parse(xmlHairItem.Attribute("alpha").Value, System.Globalization.CultureInfo.InvariantCulture);
+                    float red = float.Parse(xmlItem.Attribute("red").Value, System.Globalization.CultureInfo.InvariantCulture);
+                    float green = float.Parse(xmlItem.Attribute("green").Value, System.Globalization.CultureInfo.InvariantCulture);
+                    float blue = float.Parse(xmlItem.Attribute("blue").Value, System.Globalization.CultureInfo.InvariantCulture);
+                    float alpha = float.Parse(xmlItem.Attribute("alpha").Value, System.Globalization.CultureInfo.InvariantCulture);
                     tempColorID.color = new Color(red / 255f, green / 255f, blue / 255f, alpha / 255f);
 
                     lipItem.colorLipstick = tempColorID;
@@ -272,22 +272,22 @@ public class Parser {
 
             case "Skin":
                 listTemp = new List<object>();
-                itemsLevel = xmlHair.Elements(categoryName);
-                foreach (XElement xmlHairItem in itemsLevel)
+                itemsLevel = xmlCategory.Elements(categoryName);
+                foreach (XElement xmlItem in itemsLevel)
                 {
-                    SkinData hairItemTemp = new SkinData();
-                    hairItemTemp.texName = xmlHairItem.Attribute("id").Value;
+                    SkinData skinDataTemp = new SkinData();
+                    skinDataTemp.texName = xmlItem.Attribute("id").Value;
 
                     // Every name in skinParamNames must exist as a child element with a "value"
                     // attribute, or the parse fails.
                     foreach (string param in GlobalVariables.skinParamNames)
                     {
-                        XElement xmlParam = xmlHairItem.Element(param);
+                        XElement xmlParam = xmlItem.Element(param);
                         float paramValue = float.Parse(xmlParam.Attribute("value").Value, System.Globalization.CultureInfo.InvariantCulture);
-                        hairItemTemp.SetParam(param, paramValue);
+                        skinDataTemp.SetParam(param, paramValue);
                     }
 
-                    listTemp.Add(hairItemTemp);
+                    listTemp.Add(skinDataTemp);
                 }
                 dicCategoryShop.Add(categoryName, listTemp);
                 
@@ -296,23 +296,23 @@ public class Parser {
                 break;
             case "Patern":
                 listTemp = new List<object>();
-                itemsLevel = xmlHair.Elements(categoryName);
-                foreach (XElement xmlHairItem in itemsLevel)
+                itemsLevel = xmlCategory.Elements(categoryName);
+                foreach (XElement xmlItem in itemsLevel)
                 {
-                    PaternItem hairItemTemp = new PaternItem();
-                    hairItemTemp.idPatern = xmlHairItem.Attribute("id").Value;
-                    hairItemTemp.materialTextura = xmlHairItem.Attribute("materialTextura").Value;
+                    PaternItem paternItemTemp = new PaternItem();
+                    paternItemTemp.idPatern = xmlItem.Attribute("id").Value;
+                    paternItemTemp.materialTextura = xmlItem.Attribute("materialTextura").Value;
 
-                    hairItemTemp.texOffsetX = int.Parse(xmlHairItem.Attribute("texOffsetX").Value);
-                    hairItemTemp.texOffsetY = int.Parse(xmlHairItem.Attribute("texOffsetY").Value);
-                    hairItemTemp.price = int.Parse(xmlHairItem.Attribute("price").Value);
-                    hairItemTemp.size = int.Parse(xmlHairItem.Attribute("size").Value);
+                    paternItemTemp.texOffsetX = int.Parse(xmlItem.Attribute("texOffsetX").Value);
+                    paternItemTemp.texOffsetY = int.Parse(xmlItem.Attribute("texOffsetY").Value);
+                    paternItemTemp.price = int.Parse(xmlItem.Attribute("price").Value);
+                    paternItemTemp.size = int.Parse(xmlItem.Attribute("size").Value);
 
-                    listTemp.Add(hairItemTemp);
+                    listTemp.Add(paternItemTemp);
                 }
                 dicCategoryShop.Add(categoryName, listTemp);
 
-                listTempColors = GetListColorIDs(xmlHair);
+                listTempColors = GetListColorIDs(xmlCategory);
                 dicCategoryShop.Add(categoryName + "_RGB", listTempColors);
 
                 GlobalVariables.girlDataDefault.paternItem.SetItemNoColor(listTemp[0] as PaternItem);
@@ -325,20 +325,20 @@ public class Parser {
                 List<object> listPiercingRings = new List<object>();
                 List<object> listPiercingPoints = new List<object>();
 
-                itemsLevel = xmlHair.Elements(categoryName);
-                foreach (XElement xmlHairItem in itemsLevel)
+                itemsLevel = xmlCategory.Elements(categoryName);
+                foreach (XElement xmlItem in itemsLevel)
                 {
                     PiercingItem piercingTemp = new PiercingItem();
-                    piercingTemp.idPiercing = xmlHairItem.Attribute("id").Value;
-                    piercingTemp.price = int.Parse(xmlHairItem.Attribute("price").Value);
-                    piercingTemp.meshName = xmlHairItem.Attribute("meshName").Value;
+                    piercingTemp.idPiercing = xmlItem.Attribute("id").Value;
+                    piercingTemp.price = int.Parse(xmlItem.Attribute("price").Value);
+                    piercingTemp.meshName = xmlItem.Attribute("meshName").Value;
 
-                    string tempNum = xmlHairItem.Attribute("isSecond_RGB").Value;
+                    string flagText = xmlItem.Attribute("isSecond_RGB").Value;
                     // Only the exact lowercase string "true" sets the flag, so "True" or "1" read
                     // as false.
-                    piercingTemp.isSecond_RGB = (tempNum == "true");
-                    tempNum = xmlHairItem.Attribute("isRing").Value;
-                    piercingTemp.isRing = (tempNum == "true");
+                    piercingTemp.isSecond_RGB = (flagText == "true");
+                    flagText = xmlItem.Attribute("isRing").Value;
+                    piercingTemp.isRing = (flagText == "true");
 
                     listPiercing.Add(piercingTemp);
                     // A mesh name of "null" marks the empty choice. It goes into both the ring
@@ -362,7 +362,7 @@ public class Parser {
                 dicCategoryShop.Add(categoryName + "_Ring", listPiercingRings);
                 dicCategoryShop.Add(categoryName + "_Point", listPiercingPoints);
 
-                listTempColors = GetListColorIDs(xmlHair);
+                listTempColors = GetListColorIDs(xmlCategory);
                 dicCategoryShop.Add(categoryName + "_RGB", listTempColors);
 
                 
@@ -580,59 +580,59 @@ public class Parser {
         GirlData girlDataTemp = new GirlData();
 
         //Skin
-        XElement xmlHead = xmls.Element("Skin");
-        girlDataTemp.skinData.texName = xmlHead.Attribute("id").Value;
+        XElement xmlSection = xmls.Element("Skin");
+        girlDataTemp.skinData.texName = xmlSection.Attribute("id").Value;
         // The face type is restored from the skin id rather than from the saved faceType
         // attribute.
         girlDataTemp.faceType = girlDataTemp.skinData.texName;
 
         foreach (string param in GlobalVariables.skinParamNames)
         {
-            XElement xmlTempColor = xmlHead.Element(param);
-            float paramValue = float.Parse(xmlTempColor.Attribute("value").Value, System.Globalization.CultureInfo.InvariantCulture);
+            XElement xmlParam = xmlSection.Element(param);
+            float paramValue = float.Parse(xmlParam.Attribute("value").Value, System.Globalization.CultureInfo.InvariantCulture);
             girlDataTemp.skinData.SetParam(param, paramValue);
         }
 
         //Head
-        xmlHead = xmls.Element("Head");
-        girlDataTemp.hairItem.idHair = (xmlHead.Attribute("id").Value);
-        girlDataTemp.hairItem.meshName = (xmlHead.Attribute("meshName").Value);
-        int numIsOver = int.Parse(xmlHead.Attribute("isOverFace").Value);
+        xmlSection = xmls.Element("Head");
+        girlDataTemp.hairItem.idHair = (xmlSection.Attribute("id").Value);
+        girlDataTemp.hairItem.meshName = (xmlSection.Attribute("meshName").Value);
+        int numIsOver = int.Parse(xmlSection.Attribute("isOverFace").Value);
         girlDataTemp.hairItem.isOverFace = (numIsOver == 1) ? true : false;
 
-        girlDataTemp.hairItem.colorHair = GetColorID(xmlHead.Element("COLOR"));
+        girlDataTemp.hairItem.colorHair = GetColorID(xmlSection.Element("COLOR"));
 
         //Brow
-        xmlHead = xmls.Element("Brow");
-        girlDataTemp.browItem.idBrow = (xmlHead.Attribute("id").Value);
-		girlDataTemp.browItem.positionY = float.Parse(xmlHead.Attribute("positionY").Value, System.Globalization.CultureInfo.InvariantCulture);
-        girlDataTemp.browItem.colorBrow = GetColorID(xmlHead.Element("COLOR"));
+        xmlSection = xmls.Element("Brow");
+        girlDataTemp.browItem.idBrow = (xmlSection.Attribute("id").Value);
+		girlDataTemp.browItem.positionY = float.Parse(xmlSection.Attribute("positionY").Value, System.Globalization.CultureInfo.InvariantCulture);
+        girlDataTemp.browItem.colorBrow = GetColorID(xmlSection.Element("COLOR"));
 
-        xmlHead = xmls.Element("Eye");
-        girlDataTemp.eyeItem.colorEye = GetColorID(xmlHead.Element("COLOR"));
+        xmlSection = xmls.Element("Eye");
+        girlDataTemp.eyeItem.colorEye = GetColorID(xmlSection.Element("COLOR"));
 
         //Eyelashe
-        xmlHead = xmls.Element("Eyelashe");
-        girlDataTemp.eyelasheItem.idEyelashe = xmlHead.Attribute("id").Value;
-        girlDataTemp.eyelasheItem.texName = xmlHead.Attribute("texName").Value;
-        girlDataTemp.eyelasheItem.colorBase = GetColorID(xmlHead.Element("COLOR_BASE"));
-        girlDataTemp.eyelasheItem.colorEdge = GetColorID(xmlHead.Element("COLOR_EDGE"));
+        xmlSection = xmls.Element("Eyelashe");
+        girlDataTemp.eyelasheItem.idEyelashe = xmlSection.Attribute("id").Value;
+        girlDataTemp.eyelasheItem.texName = xmlSection.Attribute("texName").Value;
+        girlDataTemp.eyelasheItem.colorBase = GetColorID(xmlSection.Element("COLOR_BASE"));
+        girlDataTemp.eyelasheItem.colorEdge = GetColorID(xmlSection.Element("COLOR_EDGE"));
 
         //Patern
-        xmlHead = xmls.Element("Patern");
-        girlDataTemp.paternItem.idPatern = xmlHead.Attribute("id").Value;
-        girlDataTemp.paternItem.materialTextura = xmlHead.Attribute("materialTextura").Value;
-        girlDataTemp.paternItem.texOffsetX = int.Parse(xmlHead.Attribute("texOffsetX").Value);
-        girlDataTemp.paternItem.texOffsetY = int.Parse(xmlHead.Attribute("texOffsetY").Value);
+        xmlSection = xmls.Element("Patern");
+        girlDataTemp.paternItem.idPatern = xmlSection.Attribute("id").Value;
+        girlDataTemp.paternItem.materialTextura = xmlSection.Attribute("materialTextura").Value;
+        girlDataTemp.paternItem.texOffsetX = int.Parse(xmlSection.Attribute("texOffsetX").Value);
+        girlDataTemp.paternItem.texOffsetY = int.Parse(xmlSection.Attribute("texOffsetY").Value);
 
-        girlDataTemp.paternItem.position = int.Parse(xmlHead.Attribute("position").Value);
-        girlDataTemp.paternItem.size = int.Parse(xmlHead.Attribute("size").Value);
+        girlDataTemp.paternItem.position = int.Parse(xmlSection.Attribute("position").Value);
+        girlDataTemp.paternItem.size = int.Parse(xmlSection.Attribute("size").Value);
 
-        girlDataTemp.paternItem.colorPatern = GetColorID(xmlHead.Element("COLOR"));
+        girlDataTemp.paternItem.colorPatern = GetColorID(xmlSection.Element("COLOR"));
 
         //Piercing
-        xmlHead = xmls.Element("Piercing_List");
-        IEnumerable<XElement> piercingList = xmlHead.Elements("Piercing");
+        xmlSection = xmls.Element("Piercing_List");
+        IEnumerable<XElement> piercingList = xmlSection.Elements("Piercing");
         int index = 0;
         foreach (XElement xmlPiercing in piercingList)
         {
@@ -641,10 +641,10 @@ public class Parser {
             piercingItemTemp.idPiercing = xmlPiercing.Attribute("id").Value;
             piercingItemTemp.meshName = xmlPiercing.Attribute("meshName").Value;
 
-            string tempNum = xmlPiercing.Attribute("isSecond_RGB").Value;
-            piercingItemTemp.isSecond_RGB = (tempNum == "true");
-            tempNum = xmlPiercing.Attribute("isRing").Value;
-            piercingItemTemp.isRing = (tempNum == "true");
+            string flagText = xmlPiercing.Attribute("isSecond_RGB").Value;
+            piercingItemTemp.isSecond_RGB = (flagText == "true");
+            flagText = xmlPiercing.Attribute("isRing").Value;
+            piercingItemTemp.isRing = (flagText == "true");
             
             // Piercings fill the slots in file order. More entries than listPiercingItem.Length
             // would index past the array, and fewer leave the rest as new GirlData sets them.

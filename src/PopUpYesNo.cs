@@ -25,20 +25,11 @@ public class PopUpYesNo : MonoBehaviour {
 
 		// First argument indexes LanguageManager.listPopUpText for the question and Yes label; the
 		// array lists extra persistent listener slots on btnYes to enable.
-		DataPopUpAction d1 = new DataPopUpAction(0, new int[1]{1});
-		dicPopUpSet.Add("resetHairFaceMenu", d1);
-
-		DataPopUpAction d2 = new DataPopUpAction(0, new int[2]{2, 3});
-		dicPopUpSet.Add("resetMakeUp", d2);
-
-		DataPopUpAction d3 = new DataPopUpAction(1, new int[2]{2, 3});
-		dicPopUpSet.Add("resetMakeUpAll", d3);
-
-		DataPopUpAction d4 = new DataPopUpAction(0, new int[2]{4, 5});
-		dicPopUpSet.Add("resetPiercing", d4);
-
-		DataPopUpAction d5 = new DataPopUpAction(2, new int[1]{6});
-		dicPopUpSet.Add("deleteSave", d5);
+		dicPopUpSet.Add("resetHairFaceMenu", new DataPopUpAction(0, new int[1]{1}));
+		dicPopUpSet.Add("resetMakeUp", new DataPopUpAction(0, new int[2]{2, 3}));
+		dicPopUpSet.Add("resetMakeUpAll", new DataPopUpAction(1, new int[2]{2, 3}));
+		dicPopUpSet.Add("resetPiercing", new DataPopUpAction(0, new int[2]{4, 5}));
+		dicPopUpSet.Add("deleteSave", new DataPopUpAction(2, new int[1]{6}));
 	}
 
 	/// <summary>
