@@ -81,11 +81,16 @@ public class CopyComandHolder : MonoBehaviour
                                 // The array order of arrCopyDugme has to match the
                                 // PiercingPozition enum, because j is cast straight to it.
                                 piercingManager.currentPosit = (PiercingManager.PiercingPozition)j;
-                                if (j == 4 || j==5 || j == 14 || j == 15)
+                                if (piercingManager.currentPosit == PiercingManager.PiercingPozition.Usta_IznadLevo
+                                    || piercingManager.currentPosit == PiercingManager.PiercingPozition.Usta_IznadDesno
+                                    || piercingManager.currentPosit == PiercingManager.PiercingPozition.Nos_GoreLevo
+                                    || piercingManager.currentPosit == PiercingManager.PiercingPozition.Nos_GoreDesno)
                                 {
                                     scrollManager.OpenScrollAfter("Piercing_Point");
                                 }
-                                else if (j == 13 || j == 11 || j == 12)
+                                else if (piercingManager.currentPosit == PiercingManager.PiercingPozition.Nos_Sredina
+                                    || piercingManager.currentPosit == PiercingManager.PiercingPozition.Nos_Levo
+                                    || piercingManager.currentPosit == PiercingManager.PiercingPozition.Nos_Desno)
                                 {
                                     scrollManager.OpenScrollAfter("Piercing_Ring");
                                 }

@@ -902,17 +902,17 @@ public class Farbanje : MonoBehaviour
         Debug.Log("Patern color: " + bojaPatern.ToString());
         Color32[] arrayPatern = teksturaPaterna.GetPixels32();
         Debug.Log("SetPatern " + paternX.ToString() + " : " + paternY.ToString());
-        for (int i = 0; i < 512; i++)
+        for (int i = 0; i < dim; i++)
         {
-            for (int j = 0; j < 512; j++)
+            for (int j = 0; j < dim; j++)
             {
                 // The pattern atlas is 1024 wide with 256-texel cells. Each cell texel covers 2 x
-                // 2 texels of the painted texture, which the loops take to be 512 x 512.
+                // 2 texels of the painted texture, which the loops take to be dim x dim.
                 Color sampledColor = arrayPatern[(paternY * 256 + i / 2) * 1024 + (paternX * 256 + j / 2)];
                 sampledColor = new Color(sampledColor.r * bojaPatern.r, sampledColor.g * bojaPatern.g, sampledColor.b * bojaPatern.b, sampledColor.a);
 
 
-                bojaFarbe = arrayFarbe[i * 512 + j];
+                bojaFarbe = arrayFarbe[i * dim + j];
                 bojaCetkice = sampledColor;
                 // The blend is applied three times against its own result, which pulls the colour
                 // further toward the pattern. Alpha becomes the larger of the paint and pattern
@@ -935,11 +935,11 @@ public class Farbanje : MonoBehaviour
                     bojaNova.a = (byte)Mathf.Max(alfa1, alfa2);
                     bojaFarbe = bojaNova;
                 }
-                arrayFarbe[i * 512 + j] = bojaNova;
+                arrayFarbe[i * dim + j] = bojaNova;
 
-                // The mask has the paint's 512-wide layout. Glitter adds the pattern alpha to the
+                // The mask has the paint's dim-wide layout. Glitter adds the pattern alpha to the
                 // mask; any other finish subtracts it. Both are clamped to 0..255.
-                int indMask = i * 512 + j;
+                int indMask = i * dim + j;
                 if (lakType == "glitter")
                 {
                     arrayFarbeMaskaSljokice[indMask] = new Color32(0, 0, 0, (byte)Mathf.Clamp(arrayFarbeMaskaSljokice[indMask].a + bojaCetkice.a, 0, 255));

@@ -54,7 +54,7 @@ public class GirlData
         // 16 piercing slots, one per copy button; CopyComandHolder uses indexes up to 15.
         listPiercingItem = new PiercingItem[16];
 
-        for (int i = 0; i < 16; i++)
+        for (int i = 0; i < listPiercingItem.Length; i++)
         {
             PiercingItem item = new PiercingItem();
             listPiercingItem[i] = item;

@@ -153,7 +153,7 @@ public class PatternCreator : MonoBehaviour {
                         totalAlpha = 0;
                     }
 
-                    if ((int)currentPosition == 0)
+                    if (currentPosition == PatternPosition.Levo)
                     {
                         arrBase[texTransform] = color2;
                     }

@@ -79,7 +79,7 @@ public class ToolsManager : MonoBehaviour
         eyeliner.SetActive(false);
         corrector.SetActive(false);
 
-        currentIndexTool = 0;
+        currentIndexTool = (int)Tool.Empty;
     }
 
     public void SetTool()
@@ -89,22 +89,22 @@ public class ToolsManager : MonoBehaviour
         {
             case GlobalVariables.Mode.Usta:
                 lipstick.SetActive(true);
-                currentIndexTool = 1;
+                currentIndexTool = (int)Tool.Lipsticker;
                 break;
 
             case GlobalVariables.Mode.Obrazi:
                 powder.SetActive(true);
-                currentIndexTool = 3;
+                currentIndexTool = (int)Tool.Powder;
                 break;
 
             case GlobalVariables.Mode.Senka:
                 eyeshadow.SetActive(true);
-                currentIndexTool = 2;
+                currentIndexTool = (int)Tool.Eyeshadow;
                 break;
 
             case GlobalVariables.Mode.Liner:
                 eyeliner.SetActive(true);
-                currentIndexTool = 4;
+                currentIndexTool = (int)Tool.Eyeliner;
                 break;
         }
 
@@ -150,28 +150,28 @@ public class ToolsManager : MonoBehaviour
                     // colour.
                     tipRenderer.materials[0].SetColor("_Color", color);
                     lipstick.SetActive(true);
-                    currentIndexTool = 1;
+                    currentIndexTool = (int)Tool.Lipsticker;
                     break;
 
                 case GlobalVariables.Mode.Obrazi:
                     tipRenderer = powder.GetComponent<MeshRenderer>();
                     tipRenderer.materials[0].SetColor("_Color", color);
                     powder.SetActive(true);
-                    currentIndexTool = 3;
+                    currentIndexTool = (int)Tool.Powder;
                     break;
 
                 case GlobalVariables.Mode.Senka:
                     tipRenderer = eyeshadow.GetComponent<MeshRenderer>();
                     tipRenderer.materials[0].SetColor("_Color", color);
                     eyeshadow.SetActive(true);
-                    currentIndexTool = 2;
+                    currentIndexTool = (int)Tool.Eyeshadow;
                     break;
 
                 case GlobalVariables.Mode.Liner:
                     tipRenderer = eyeliner.GetComponent<MeshRenderer>();
                     tipRenderer.materials[0].SetColor("_Color", color);
                     eyeliner.SetActive(true);
-                    currentIndexTool = 4;
+                    currentIndexTool = (int)Tool.Eyeliner;
                     break;
             }
         }
