@@ -584,7 +584,7 @@ public class Farbanje : MonoBehaviour
             cetMaxDesno = maxWidtMinusTexPozX < polusirinaCetkice ? maxWidtMinusTexPozX : polusirinaCetkice;
             maxWidtMinusTexPozX = (dimenzijeFarbe.y - 1) - texPozicija.y;
             cetMaxGore = maxWidtMinusTexPozX < poluvisinaCetkice ? maxWidtMinusTexPozX : poluvisinaCetkice;
-            int p = 0;
+            int brIndMirror = 0;
 
             for (brX = -cetMaxLevo; brX < cetMaxDesno + 1; brX++)
             {
@@ -625,9 +625,9 @@ public class Farbanje : MonoBehaviour
 
                             if (isMirror)
                             {
-                                p = indexPikselaMirror + brY * dimenzijeFarbe.x - brX;
+                                brIndMirror = indexPikselaMirror + brY * dimenzijeFarbe.x - brX;
                                 arrayFarbe[brInd] = bojaNova;
-                                arrayFarbe[p] = bojaNova;
+                                arrayFarbe[brIndMirror] = bojaNova;
                             }
                             else
                                 arrayFarbe[brInd] = bojaNova;
@@ -641,9 +641,9 @@ public class Farbanje : MonoBehaviour
                         bojaCetkice = arrayCetkice[cetIndexCentra + brY * (dimenzijeCetkice.x) + brX];
                         if (bojaCetkice.a > 0)
                         {
-                            p = indexPikselaMirror + brY * dimenzijeFarbe.x - brX;
+                            brIndMirror = indexPikselaMirror + brY * dimenzijeFarbe.x - brX;
 
-                            arrayFarbe[p] = arrayFarbe[brInd];
+                            arrayFarbe[brIndMirror] = arrayFarbe[brInd];
 
                         }
                     }

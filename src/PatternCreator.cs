@@ -133,21 +133,21 @@ public class PatternCreator : MonoBehaviour {
                     //Pocetak teksture
                     int texTransform = ((int)posPattern.y + pasternRow) * newBlend.width + (int)posPattern.x + pasternCol;
 
-                    Color32 color1 = arrPattern[paternTransform];
-                    Color32 color2 = arrBase[texTransform];
+                    Color32 colorPattern = arrPattern[paternTransform];
+                    Color32 colorBase = arrBase[texTransform];
                     // Tints the pattern by multiplying each channel with the current colour.
-                    color1 = new Color32((byte)(color1.r * currentColor.r), (byte)(color1.g * currentColor.g), (byte)(color1.b * currentColor.b), (color1.a));
+                    colorPattern = new Color32((byte)(colorPattern.r * currentColor.r), (byte)(colorPattern.g * currentColor.g), (byte)(colorPattern.b * currentColor.b), (colorPattern.a));
 
                     float totalAlpha = 0;
-                    if (color2.a > 0 || color1.a > 0)
+                    if (colorBase.a > 0 || colorPattern.a > 0)
                     {
-                        totalAlpha = color2.a + color1.a;
+                        totalAlpha = colorBase.a + colorPattern.a;
 
                         // Alpha-weighted average of base and pattern; base alpha itself is kept
                         // unchanged.
-                        color2.r = (byte)((color2.r * color2.a + color1.r * color1.a) / totalAlpha);
-                        color2.g = (byte)((color2.g * color2.a + color1.g * color1.a) / totalAlpha);
-                        color2.b = (byte)((color2.b * color2.a + color1.b * color1.a) / totalAlpha);
+                        colorBase.r = (byte)((colorBase.r * colorBase.a + colorPattern.r * colorPattern.a) / totalAlpha);
+                        colorBase.g = (byte)((colorBase.g * colorBase.a + colorPattern.g * colorPattern.a) / totalAlpha);
+                        colorBase.b = (byte)((colorBase.b * colorBase.a + colorPattern.b * colorPattern.a) / totalAlpha);
                     }
                     else {
                         totalAlpha = 0;
@@ -155,20 +155,20 @@ public class PatternCreator : MonoBehaviour {
 
                     if (currentPosition == PatternPosition.Levo)
                     {
-                        arrBase[texTransform] = color2;
+                        arrBase[texTransform] = colorBase;
                     }
                     else if (currentPosition == PatternPosition.Desno)
                     {
                         // Mirrors the column around the texture width for the other side of the
                         // face.
-                        int texTransform2 = ((int)posPattern.y + pasternRow) * newBlend.width + (newBlend.width - ((int)posPattern.x + pasternCol));
-                        arrBase[texTransform2] = color2;
+                        int texTransformMirror = ((int)posPattern.y + pasternRow) * newBlend.width + (newBlend.width - ((int)posPattern.x + pasternCol));
+                        arrBase[texTransformMirror] = colorBase;
                     }
                     else
                     {
-                        int texTransform2 = ((int)posPattern.y + pasternRow) * newBlend.width + (newBlend.width - ((int)posPattern.x + pasternCol));
-                        arrBase[texTransform2] = color2;
-                        arrBase[texTransform] = color2;
+                        int texTransformMirror = ((int)posPattern.y + pasternRow) * newBlend.width + (newBlend.width - ((int)posPattern.x + pasternCol));
+                        arrBase[texTransformMirror] = colorBase;
+                        arrBase[texTransform] = colorBase;
                     }
                 }catch{
 					Debug.LogError ("(i, j) : (" + pasternRow + ", " + pasternCol + ")");

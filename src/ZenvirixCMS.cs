@@ -533,14 +533,14 @@ public class ZenvirixCMS : MonoBehaviour
     {
         // Expects "iapName#price". For example, "unlockAll#2.99$" stores "2.99$". Split always
         // returns at least one element. Any other product re-sends the current price.
-        string[] myArr = message.Split(new[] { "#" }, StringSplitOptions.None);
+        string[] splittedMessages = message.Split(new[] { "#" }, StringSplitOptions.None);
 
-        if (myArr.Length > 0)
+        if (splittedMessages.Length > 0)
         {
-            var iapName = myArr[0];
-            if (iapName == "unlockAll" && myArr.Length > 1)
+            var iapName = splittedMessages[0];
+            if (iapName == "unlockAll" && splittedMessages.Length > 1)
             {
-                unlockAllPrice = myArr[1];
+                unlockAllPrice = splittedMessages[1];
             }
         }
 
