@@ -584,13 +584,13 @@ public class Farbanje : MonoBehaviour
             cetMaxDesno = maxWidtMinusTexPozX < polusirinaCetkice ? maxWidtMinusTexPozX : polusirinaCetkice;
             maxWidtMinusTexPozX = (dimenzijeFarbe.y - 1) - texPozicija.y;
             cetMaxGore = maxWidtMinusTexPozX < poluvisinaCetkice ? maxWidtMinusTexPozX : poluvisinaCetkice;
-            int brIndMirror = 0;
 
             for (brX = -cetMaxLevo; brX < cetMaxDesno + 1; brX++)
             {
                 for (brY = -cetMaxDole; brY < cetMaxGore + 1; brY++)
                 {
                     brInd = indexPiksela + brY * dimenzijeFarbe.x + brX;
+                    int brIndMirror = indexPikselaMirror + brY * dimenzijeFarbe.x - brX;
                     bojaFarbe = arrayFarbe[brInd];
 
                     // Texels that already hold exactly the brush colour are skipped, so repeated
@@ -625,7 +625,6 @@ public class Farbanje : MonoBehaviour
 
                             if (isMirror)
                             {
-                                brIndMirror = indexPikselaMirror + brY * dimenzijeFarbe.x - brX;
                                 arrayFarbe[brInd] = bojaNova;
                                 arrayFarbe[brIndMirror] = bojaNova;
                             }
@@ -641,8 +640,6 @@ public class Farbanje : MonoBehaviour
                         bojaCetkice = arrayCetkice[cetIndexCentra + brY * (dimenzijeCetkice.x) + brX];
                         if (bojaCetkice.a > 0)
                         {
-                            brIndMirror = indexPikselaMirror + brY * dimenzijeFarbe.x - brX;
-
                             arrayFarbe[brIndMirror] = arrayFarbe[brInd];
 
                         }
@@ -662,7 +659,7 @@ public class Farbanje : MonoBehaviour
 
                     if (isMirror)
                     {
-                        arrayFarbeMaskaSljokice[indexPikselaMirror + brY * dimenzijeFarbe.x - brX] = arrayFarbeMaskaSljokice[brInd];
+                        arrayFarbeMaskaSljokice[brIndMirror] = arrayFarbeMaskaSljokice[brInd];
                     }
                 }
             }
